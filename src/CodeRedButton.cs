@@ -1,0 +1,38 @@
+using UnityEngine;
+
+/// <summary>
+/// Picks the CodeRed level, or its old-school version, then opens the position screen.
+/// </summary>
+public class CodeRedButton : ButtonBase
+{
+    public float nextScreenDelay = 0.5f;
+
+    protected override void _OnClick()
+    {
+        if (this.IsLit())
+        {
+            UIState.Instance.LevelToLoad = "CodeRed";
+            if (Preferences.IsCodeRedOldSchool())
+            {
+                UIState.Instance.LevelToLoad = "CodeRed_oldschool";
+                SocialGamingManager.logEvent("selected_codered_oldschool", false);
+            }
+            else
+            {
+                SocialGamingManager.logEvent("selected_codered", false);
+            }
+            ScreenManager.instance.AddScreen("UI_AssumeThePosition", this.nextScreenDelay);
+            SocialGamingManager.logEvent("selected_codered", false);
+        }
+    }
+
+    private bool IsLit()
+    {
+        JewelDimmer componentInChildren = base.gameObject.GetComponentInChildren<JewelDimmer>();
+        if (componentInChildren != null)
+        {
+            return componentInChildren.IsLit();
+        }
+        return true;
+    }
+}

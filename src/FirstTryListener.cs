@@ -1,0 +1,61 @@
+using UnityEngine;
+
+/// <summary>
+/// Unlocks the first-try award when the finish is reached in a run that began at the level start
+/// and not from a checkpoint.
+/// </summary>
+public class FirstTryListener : MonoBehaviour
+{
+    private bool _firstTryValid;
+	// Use this for initialization
+	void Awake () 
+    {
+        _firstTryValid = true;
+        Messenger<CheckpointTag, int>.AddListener(StartingPrefabSelector.MSG_ONLOADEDLEVEL, OnStartLevel);
+        // Added in Awake but removed in OnDisable, so re-enabling does not listen again.
+        Messenger.AddListener(CheckpointMonitor.MSG_FINISH_LINE_CLEARED, OnFinishLineReached);
+	}
+
+    void Start ()
+    {
+
+    }
+	
+	// Update is called once per frame
+	void Update () 
+    {
+	
+	}
+
+    void OnEnable()
+    {
+
+    }
+
+    void OnDisable()
+    {
+        Messenger<CheckpointTag,int>.RemoveListener(StartingPrefabSelector.MSG_ONLOADEDLEVEL, OnStartLevel);
+        Messenger.RemoveListener(CheckpointMonitor.MSG_FINISH_LINE_CLEARED, OnFinishLineReached);
+    }
+
+    private void OnStartLevel(CheckpointTag tag, int checkpointCount)
+    {
+        // CheckpointMonitor sends this from its Start, so it overrides the default of true.
+        if (tag == CheckpointTag.Start)
+        {
+            _firstTryValid = true;
+        }
+        else
+        {
+            _firstTryValid = false;
+        }
+    }
+
+    private void OnFinishLineReached()
+    {
+        if (_firstTryValid)
+        {
+            GauntletAwardListener.UnlockFirstTryAward();
+        }
+    }
+}

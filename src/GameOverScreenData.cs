@@ -1,0 +1,34 @@
+using UnityEngine;
+
+/// <summary>
+/// Fills the game-over screen from the score keeper each time it shows.
+/// </summary>
+public class GameOverScreenData : MonoBehaviour
+{
+    public UILabel scoreLabel;
+    public LeaderboardModel model;
+
+    /// <summary>
+    /// Runs on every enable, so a reused screen shows the latest score.
+    /// </summary>
+    private void OnEnable()
+    {
+        GameObject obj2 = GameObject.FindGameObjectWithTag("scoreKeeper");
+        if (obj2 != null)
+        {
+            ScoreData component = obj2.GetComponent<ScoreData>();
+            this.scoreLabel.text = component.commaNumber(component.score);
+            this.model.gameTypeLeaderboard = component.BoardModel.gameTypeLeaderboard;
+            SocialGamingManager.logEvent("view_gameOver", false);
+        }
+    }
+
+    private void Start()
+    {
+        // Checked once, when the screen first starts.
+        if (ReviewRequestPlugin.ShouldAskForReview())
+        {
+            ReviewRequestPlugin.AskForReview();
+        }
+    }
+}

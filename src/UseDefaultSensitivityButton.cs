@@ -1,0 +1,23 @@
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+/// <summary>
+/// Moves the slider to its midpoint; nothing is stored until the set button is pressed.
+/// </summary>
+public class UseDefaultSensitivityButton : MonoBehaviour
+{
+    public UISlider slider;
+
+    private void OnClick()
+    {
+        this.slider.sliderValue = 0.5f;
+    }
+
+    private void Start()
+    {
+    }
+
+    private void Update()
+    {
+    }
+}
