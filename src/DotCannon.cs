@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks a boss's dot cannon, so the boss can switch its cannons off when it dies.
+/// </summary>
+public class DotCannon : MonoBehaviour
+{
+}
