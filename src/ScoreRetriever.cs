@@ -111,7 +111,7 @@ public class ScoreRetriever
 	/// </summary>
 	void OnScoresLoaded(List<GameCenterScore> scores)
 	{
-		if(scoresLoaded != null)
+		if(scoresLoaded != null || _localPlayerHighscoreLoaded != null)
 		{
 			if(scores.Count > 0)
 			{
@@ -301,7 +301,8 @@ public class ScoreRetriever
 		}
 	
 		// ok, we've finished loading our weekly scores
-		scoresLoaded(_entries);
+		if(scoresLoaded != null)
+			scoresLoaded(_entries);
 		
 		if(_localPlayerHighscoreLoaded != null)
 		{
