@@ -174,6 +174,8 @@ public class SpawnerComponent : MonoBehaviour {
 
     public void DeserializeFromJSON(Variant table)
     {
+        // The monitor restores in its OnEnable, before this spawner's Awake has found its checkpoint gates.
+        Awake();
         currentGateIndex = (int)table["gateIndex"];
         currentIndex = (int)table["spawnIndex"];
 
@@ -198,7 +200,7 @@ public class SpawnerComponent : MonoBehaviour {
         else if (!gateList[currentGateIndex].checkpointGate && isCheckpointedSpawner)
         {
             //rewind to previous checkpoint....
-            while (!gateList[currentGateIndex].checkpointGate)
+            while (currentGateIndex >= 0 && !gateList[currentGateIndex].checkpointGate)
             {
                 currentGateIndex--;
             }
@@ -207,9 +209,7 @@ public class SpawnerComponent : MonoBehaviour {
 
             //then start at the beginning of the next section
             currentIndex = 0;            
-            // This local reset is not written back, so the new gate keeps whatever SpawnedUnits it
-            // had.
-            spawnCounter = 0;
+            gateList[currentGateIndex].SpawnedUnits = 0;
         }
     }
 }
