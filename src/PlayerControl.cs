@@ -105,6 +105,7 @@ public class PlayerControl : MonoBehaviour
 		Messenger.AddListener("recalibrate", BuildCalibration);
 		Messenger<IForceOnPlayer>.AddListener("addOutsideForce", AddForce);
 		Messenger<IForceOnPlayer>.AddListener("removeOutsideForce", RemoveForce);
+		Messenger.AddListener(CheckpointMonitor.MSG_FINISH_LINE_CLEARED, CompleteLevel);
 	}
 	
 	void OnDisable()
@@ -112,6 +113,7 @@ public class PlayerControl : MonoBehaviour
 		Messenger.RemoveListener("recalibrate", BuildCalibration);
 		Messenger<IForceOnPlayer>.RemoveListener("addOutsideForce", AddForce);
 		Messenger<IForceOnPlayer>.RemoveListener("removeOutsideForce", RemoveForce);
+		Messenger.RemoveListener(CheckpointMonitor.MSG_FINISH_LINE_CLEARED, CompleteLevel);
 	}
 
 	/// <summary>
