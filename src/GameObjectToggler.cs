@@ -1,12 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// When enabled, switches one set of objects on and another off, after delay seconds.
+/// When enabled, switches a set of objects on, after delay seconds.
 /// </summary>
 public class GameObjectToggler : MonoBehaviour
 {
     public GameObject[] objectsToEnable;
-    public GameObject[] objectsToDisable;
     public float delay;
 
     /// <summary>
@@ -32,14 +31,6 @@ public class GameObjectToggler : MonoBehaviour
             {
                 if (go != null)
                     go.SetActive(true);
-            }
-        }
-        if (objectsToDisable != null)
-        {
-            foreach (GameObject go in objectsToDisable)
-            {
-                if (go != null)
-                    go.SetActive(false);
             }
         }
     }

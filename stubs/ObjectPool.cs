@@ -6,9 +6,6 @@ public class ObjectPool : MonoBehaviour
 {
 	public static ObjectPool instance;
 
-	/// <summary>The prefabs the pool can make; each prefab's name is its object type (prefabs registered with EngineHost count too).</summary>
-	public GameObject[] objectPrefabs = new GameObject[0];
-
 	private readonly Dictionary<string, List<GameObject>> pooled = new Dictionary<string, List<GameObject>>();
 
 	void Awake()
@@ -36,16 +33,7 @@ public class ObjectPool : MonoBehaviour
 			}
 		}
 		if (onlyPooled) return null;
-		foreach (GameObject prefab in objectPrefabs)
-		{
-			if (prefab != null && prefab.name == objectType)
-			{
-				GameObject obj = Instantiate(prefab) as GameObject;
-				obj.name = objectType;
-				return obj;
-			}
-		}
-		// Prefabs the host registered with EngineHost are found by name too.
+		// Prefabs the host registered with EngineHost are found by name.
 		if (EngineHost.prefabs.TryGetValue(objectType, out GameObject registered) && registered)
 		{
 			GameObject obj = Instantiate(registered) as GameObject;

@@ -3,9 +3,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-public enum GameCenterLeaderboardTimeScope { Today, Week, AllTime }
+public enum GameCenterLeaderboardTimeScope { Week, AllTime }
 
-public enum GameCenterChallengeState { Invalid, Pending, Completed, Declined }
+public enum GameCenterChallengeState { Pending, Completed }
 
 public class GameCenterScore
 {
@@ -15,7 +15,6 @@ public class GameCenterScore
 	public string alias;
 	public int rank;
 	public bool isFriend;
-	public DateTime date;
 }
 
 public class GameCenterAchievement
@@ -85,10 +84,10 @@ public static class GameCenterBinding
 		GameCenterManager.Reset();
 	}
 
-	/// <summary>Test hook: another player's score (now, unless a date is given).</summary>
-	public static void AddScoreForTest(string leaderboardId, string playerId, string alias, long value, bool isFriend, DateTime? date = null)
+	/// <summary>Test hook: another player's score.</summary>
+	public static void AddScoreForTest(string leaderboardId, string playerId, string alias, long value, bool isFriend)
 	{
-		Scores.Add(new GameCenterScore { category = leaderboardId, playerId = playerId, alias = alias, value = value, isFriend = isFriend, date = date ?? DateTime.UtcNow });
+		Scores.Add(new GameCenterScore { category = leaderboardId, playerId = playerId, alias = alias, value = value, isFriend = isFriend });
 	}
 
 	public static void authenticateLocalPlayer()
@@ -112,20 +111,18 @@ public static class GameCenterBinding
 		if (SignedIn("reportScore")) AddScoreForTest(leaderboardId, LocalPlayerId, LocalPlayerAlias, score, true);
 	}
 
-	/// <summary>Answers with each player's best score in the time scope, ranked from 1, ranks start..end.</summary>
+	/// <summary>Answers with each player's best score, ranked from 1, ranks start..end.</summary>
 	public static void retrieveScores(bool friendsOnly, GameCenterLeaderboardTimeScope timeScope, int start, int end, string leaderboardId)
 	{
 		if (!SignedIn("retrieveScores")) return;
-		DateTime since = timeScope == GameCenterLeaderboardTimeScope.AllTime ? DateTime.MinValue
-			: DateTime.UtcNow.AddDays(timeScope == GameCenterLeaderboardTimeScope.Week ? -7 : -1);
-		var best = Scores.Where(s => s.category == leaderboardId && s.date >= since && (!friendsOnly || s.isFriend || s.playerId == LocalPlayerId))
+		var best = Scores.Where(s => s.category == leaderboardId && (!friendsOnly || s.isFriend || s.playerId == LocalPlayerId))
 			.GroupBy(s => s.playerId).Select(g => g.OrderByDescending(s => s.value).First())
 			.OrderByDescending(s => s.value).ToList();
 		var result = new List<GameCenterScore>();
 		for (int rank = Math.Max(start, 1); rank <= Math.Min(end, best.Count); rank++)
 		{
 			var s = best[rank - 1];
-			result.Add(new GameCenterScore { category = s.category, value = s.value, playerId = s.playerId, alias = s.alias, rank = rank, isFriend = s.isFriend, date = s.date });
+			result.Add(new GameCenterScore { category = s.category, value = s.value, playerId = s.playerId, alias = s.alias, rank = rank, isFriend = s.isFriend });
 		}
 		GameCenterManager.RaiseScoresLoaded(result);
 	}

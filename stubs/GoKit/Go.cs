@@ -7,9 +7,6 @@ public static class Go
 	static readonly List<AbstractGoTween> _tweens = new List<AbstractGoTween>();
 	static GoKitDriver _driver;
 
-	/// <summary>Live tweens (finished ones kept only when autoRemoveOnComplete is false).</summary>
-	public static IList<AbstractGoTween> Tweens { get { return _tweens.AsReadOnly(); } }
-
 	public static GoTween to(object target, float duration, GoTweenConfig config)
 	{
 		var tween = new GoTween(target, duration, config);

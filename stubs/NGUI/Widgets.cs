@@ -28,7 +28,7 @@ public class UILabel : UIWidget
 /// <summary>A font with a fixed advance per character: printed sizes are in lines (height 1 a line).</summary>
 public class UIFont
 {
-	public enum SymbolStyle { None, Uncolored, Colored }
+	public enum SymbolStyle { Uncolored }
 
 	const float CharWidth = 0.5f;
 

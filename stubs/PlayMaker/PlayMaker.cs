@@ -9,11 +9,11 @@ namespace HutongGames.PlayMaker
 	{
 		public GameObject GameObject;
 
-		/// <summary>The FSM's own object, or the object the owner-default names; null if none is given.</summary>
+		/// <summary>The FSM's own object; null if no owner-default is given.</summary>
 		public GameObject GetOwnerDefaultTarget(FsmOwnerDefault ownerDefault)
 		{
 			if (ownerDefault == null) return null;
-			return ownerDefault.OwnerOption == OwnerDefaultOption.UseOwner ? GameObject : ownerDefault.GameObject;
+			return GameObject;
 		}
 	}
 
@@ -45,32 +45,23 @@ namespace HutongGames.PlayMaker
 		public static implicit operator FsmString(string value) => new FsmString { Value = value };
 	}
 
-	public enum OwnerDefaultOption { UseOwner, SpecifyGameObject }
-
-	public class FsmOwnerDefault
-	{
-		public OwnerDefaultOption OwnerOption;
-		public GameObject GameObject;
-	}
+	public class FsmOwnerDefault { }
 
 	[AttributeUsage(AttributeTargets.All)]
 	public class TooltipAttribute : Attribute
 	{
-		public TooltipAttribute(string text) { Text = text; }
-		public string Text { get; }
+		public TooltipAttribute(string text) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public class ActionCategoryAttribute : Attribute
 	{
-		public ActionCategoryAttribute(string category) { Category = category; }
-		public string Category { get; }
+		public ActionCategoryAttribute(string category) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public class CheckForComponentAttribute : Attribute
 	{
-		public CheckForComponentAttribute(Type type0) { Type0 = type0; }
-		public Type Type0 { get; }
+		public CheckForComponentAttribute(Type type0) { }
 	}
 }

@@ -100,5 +100,5 @@ namespace UnityEngine
 		public WrapMode wrapMode { get; set; }
 	}
 
-	public enum WrapMode { Default = 0, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Loop = 2, PingPong = 4, ClampForever = 8 }
 }

@@ -1,5 +1,4 @@
 // Stand-in for the engine's Component, Behaviour and MonoBehaviour: gameObject, transform, enabled, Invoke and coroutines.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -12,12 +11,9 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
 		public override string name { get => gameObject?.name; set => gameObject.name = value; }
-		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
 	}
 
 	public class Behaviour : Component

@@ -122,7 +122,6 @@ namespace UnityEngine
 			Application.loadedLevelName = name;
 			if (levels.TryGetValue(name, out var build)) build();
 			op.isDone = true;
-			op.progress = 1f;
 		}
 
 		internal static void Destroy(Object obj, float t)

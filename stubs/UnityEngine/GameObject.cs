@@ -57,17 +57,10 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) => components.Find(type.IsInstanceOfType);
 
-		public T[] GetComponents<T>()
-		{
-			var l = new List<T>();
-			foreach (var c in components) if (c is T t) l.Add(t);
-			return l.ToArray();
-		}
-
 		/// <summary>Depth first, this object first; inactive objects are skipped unless includeInactive.</summary>
-		public T GetComponentInChildren<T>(bool includeInactive = false)
+		public T GetComponentInChildren<T>()
 		{
-			var a = GetComponentsInChildren<T>(includeInactive);
+			var a = GetComponentsInChildren<T>();
 			return a.Length > 0 ? a[0] : default;
 		}
 

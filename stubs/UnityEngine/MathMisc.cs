@@ -1,6 +1,5 @@
 // Stand-in for the engine's small value types and helpers: Mathf, Color, Bounds, Random, AnimationCurve/Keyframe.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -16,7 +15,6 @@ namespace UnityEngine
 		public static float Abs(float f) => MathF.Abs(f);
 		public static float Pow(float f, float p) => MathF.Pow(f, p);
 		public static float Max(float a, float b) => a > b ? a : b;
-		public static float Min(float a, float b) => a < b ? a : b;
 		public static int Max(int a, int b) => a > b ? a : b;
 		public static int Min(int a, int b) => a < b ? a : b;
 		public static float Log10(float f) => MathF.Log10(f);
@@ -30,11 +28,8 @@ namespace UnityEngine
 	{
 		public float r, g, b, a;
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 
 		public static Color white => new Color(1f, 1f, 1f, 1f);
-		public static Color black => new Color(0f, 0f, 0f, 1f);
-		public static Color clear => new Color(0f, 0f, 0f, 0f);
 		public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1f);
 		public static Color cyan => new Color(0f, 1f, 1f, 1f);
 		public static Color magenta => new Color(1f, 0f, 1f, 1f);
@@ -45,8 +40,6 @@ namespace UnityEngine
 			t = Mathf.Clamp01(t);
 			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
 		}
-
-		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
 	}
 
 	/// <summary>An axis-aligned box.</summary>
@@ -63,17 +56,14 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random rng = new System.Random();
-		static int _seed;
 
-		public static int seed { get => _seed; set { _seed = value; rng = new System.Random(value); } }
+		public static int seed { set { rng = new System.Random(value); } }
 
 		/// <summary>A float in [min, max] (both ends included).</summary>
 		public static float Range(float min, float max) => min + (max - min) * (float)rng.NextDouble();
 
 		/// <summary>An int in [min, max) (max excluded); min when max is not above min.</summary>
 		public static int Range(int min, int max) => max > min ? rng.Next(min, max) : min;
-
-		public static float value => (float)rng.NextDouble();
 
 		/// <summary>A uniformly random point on the sphere of radius 1.</summary>
 		public static Vector3 onUnitSphere
@@ -89,7 +79,6 @@ namespace UnityEngine
 	public struct Keyframe
 	{
 		public float time, value, inTangent, outTangent;
-		public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
 		public Keyframe(float time, float value, float inTangent, float outTangent)
 		{ this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
 	}

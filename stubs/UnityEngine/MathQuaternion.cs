@@ -1,6 +1,5 @@
 // Stand-in for the engine's Quaternion: real rotation math (x, y, z, w; angles in degrees).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -22,7 +21,6 @@ namespace UnityEngine
 		/// <summary>Rotation by z degrees about z, then x about x, then y about y.</summary>
 		public static Quaternion Euler(float x, float y, float z) =>
 			AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
-		public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
 
 		public static Quaternion Inverse(Quaternion q)
 		{
@@ -61,7 +59,5 @@ namespace UnityEngine
 			Vector3 t = Vector3.Cross(u, p) * 2f;
 			return p + t * q.w + Vector3.Cross(u, t);
 		}
-
-		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
 	}
 }

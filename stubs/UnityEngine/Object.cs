@@ -19,8 +19,6 @@ namespace UnityEngine
 
 		public static bool operator !=(Object x, Object y) => !(x == y);
 
-		public override string ToString() => name + " (" + GetType().FullName + ")";
-
 		/// <summary>Destroys at the end of the current frame (at once outside a frame).</summary>
 		public static void Destroy(Object obj) => EngineHost.Destroy(obj, 0f);
 		public static void Destroy(Object obj, float t) => EngineHost.Destroy(obj, t);

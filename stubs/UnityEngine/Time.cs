@@ -9,7 +9,6 @@ namespace UnityEngine
 
 		/// <summary>Frame seconds times timeScale.</summary>
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
 		/// <summary>Game time: the sum of deltaTime.</summary>
 		public static float time => (float)_time;
 		/// <summary>Real time: the sum of unscaled frame seconds.</summary>
@@ -18,7 +17,6 @@ namespace UnityEngine
 
 		internal static void Advance(float seconds)
 		{
-			unscaledDeltaTime = seconds;
 			deltaTime = seconds * timeScale;
 			_time += deltaTime;
 			_real += seconds;
@@ -27,7 +25,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			_time = _real = 0;
-			deltaTime = unscaledDeltaTime = 0f;
+			deltaTime = 0f;
 			timeScale = 1f;
 		}
 	}
