@@ -23,8 +23,7 @@ public class ButtonBase : MonoBehaviour
     {
     }
 
-    // Protected rather than private so the messages are found on the subclasses too; there is no
-    // Start here because subclasses declare their own.
+    // No Start here: subclasses declare their own.
     protected void OnClick()
     {
         this._OnClick();

@@ -16,7 +16,7 @@ public class LeaderboardModel : MonoBehaviour
     {
         GameLeaderboard board = SocialGamingManager.MapToLeaderboard(gameTypeLeaderboard, DifficultyMode.GetDifficulty());
 
-        // The retriever only reports through scoresLoaded, which must be set before loading.
+        // The ranking comes back through scoresLoaded, set before the load starts.
         _retriever = new ScoreRetriever(SocialGamingManager.GetLeaderboardID(board), null);
         _retriever.scoresLoaded += OnScoresLoaded;
         _retriever.LoadScores();

@@ -11,10 +11,6 @@ public static class VolumeSetter
 
     public static void Set()
     {
-        if (Fabric.EventManager.Instance == null)
-        {
-            return;
-        }
         Fabric.EventManager.Instance.PostEvent(MUSIC_VOLUME_EVENT, Fabric.EventAction.SetVolume, AudioVolumeSetup.GetMusicVolume(), null);
         Fabric.EventManager.Instance.PostEvent(SFX_VOLUME_EVENT, Fabric.EventAction.SetVolume, AudioVolumeSetup.GetSFXVolume(), null);
     }

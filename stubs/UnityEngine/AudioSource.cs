@@ -3,11 +3,11 @@ namespace UnityEngine
 {
 	public class AudioSource : Behaviour
 	{
-		/// <summary>Host side: what GetOutputData copies out (zeros past the end or when null).</summary>
-		public float[] outputData;
+		/// <summary>Host side: what GetOutputData and GetSpectrumData copy out (zeros past the end or when null).</summary>
+		public float[] outputData, spectrumData;
 
 		public void GetOutputData(float[] samples, int channel) => Fill(samples, outputData);
-		public void GetSpectrumData(float[] samples, int channel, FFTWindow window) => Fill(samples, null);
+		public void GetSpectrumData(float[] samples, int channel, FFTWindow window) => Fill(samples, spectrumData);
 
 		static void Fill(float[] into, float[] from)
 		{
