@@ -12,7 +12,7 @@ public class AwardDataComponent : MonoBehaviour
     public string gameCenterID;         //reported to Game Center; empty reports nothing
 
     [HideInInspector]
-    public bool isViewed;               //set once the results screen has slammed this medal in
+    public bool isViewed;               //set when the results screen queues this medal's slam
 
     /// <summary>
     /// Stops the results screen from showing this medal's unlock again this session.

@@ -30,10 +30,6 @@ public class EnemySkewer : MonoBehaviour
         Quaternion facing = Quaternion.AngleAxis(Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg, Vector3.forward);
         GameObject go = Instantiate(Resources.Load(PREFAB_NAME), pos, facing) as GameObject;
         EnemySkewer skewer = go.GetComponent<EnemySkewer>();
-        if (skewer == null)
-        {
-            skewer = go.AddComponent<EnemySkewer>();
-        }
         skewer.direction = dir;
         skewer.speed = speed;
     }

@@ -25,10 +25,6 @@ public class SkewerWarningSign : MonoBehaviour
     public static void CreateWarningSign(Vector3 pos, Vector3 dir)
     {
         Quaternion facing = Quaternion.AngleAxis(Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg, Vector3.forward);
-        GameObject go = Instantiate(Resources.Load(PREFAB_NAME), pos, facing) as GameObject;
-        if (go.GetComponent<SkewerWarningSign>() == null)
-        {
-            go.AddComponent<SkewerWarningSign>();
-        }
+        Instantiate(Resources.Load(PREFAB_NAME), pos, facing);
     }
 }

@@ -368,7 +368,7 @@ public class FlightAndLivesTests : GameTest
 	public void PauseHoldsGameClockUntilWaiterResumesAfterItsDelay()
 	{
 		var mover = Make("Mover", "Untagged", typeof(CapMovementMotor));
-		mover.GetComponent<CapMovementController>().direction = Vector3.right;
+		mover.GetComponent<CapMovementController>().direction = new Vector3(1, 0, 0);
 		var heard = Heard("GameUnpaused");
 		TimeManager.isPaused = true;
 		PauseWaiter.ResumeWithDelay(0.5f);

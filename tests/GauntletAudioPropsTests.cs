@@ -57,9 +57,9 @@ public class GauntletAudioPropsTests : GameTest
 		M("pool", typeof(ObjectPool));
 		EngineHost.NewPrefab("dot").AddComponent<GauntletBullet>();
 		var c = C<GauntletCannon>("cannon"); c.gunMount = M("mount");
-		c.gunMount.transform.position = Vector3.right;
+		c.gunMount.transform.position = new Vector3(1, 0, 0);
 		c.pooledObjectName = "dot"; c.firingSound = "shot"; c.activiationDelay = 1f; c.dotLifeInSeconds = 0.8f;
-		c.dotSpeed = 2f; c.useWind = true; c.windDireciton = Vector3.up; c.windSpeed = 1f;
+		c.dotSpeed = 2f; c.useWind = true; c.windDireciton = new Vector3(0, 1, 0); c.windSpeed = 1f;
 		c.firingPattern = new[] { true, false };
 		Run(1f); Assert.Equal(0, c.dotsFired); Frame(0.25f);
 		var dot = EngineHost.SceneObjects.Single(g => g.name == "dot");
@@ -72,6 +72,8 @@ public class GauntletAudioPropsTests : GameTest
 	[Theory, InlineData(false), InlineData(true)]
 	public void SkewerWaveAimsAtPlayer(bool cascades)
 	{
+		EngineHost.NewPrefab(EnemySkewer.PREFAB_NAME).AddComponent<EnemySkewer>();
+		EngineHost.NewPrefab(SkewerWarningSign.PREFAB_NAME).AddComponent<SkewerWarningSign>();
 		Make("p", "Player"); var area = C<BoxCollider>("area");
 		area.size = Vector3.zero; area.transform.position = new Vector3(-10, 0, 0);
 		var border = C<BoxCollider>("border");
@@ -262,7 +264,7 @@ public class GauntletAudioPropsTests : GameTest
 	[Fact]
 	public void HungryDotSucked()
 	{
-		var dot = C<HungryDotSuck>("dot"); dot.suckCurve = AnimationCurve.Linear(0, 1, 1, 0);
+		var dot = C<HungryDotSuck>("dot"); dot.suckCurve = new AnimationCurve(new Keyframe(0, 1, 0, -1), new Keyframe(1, 0, -1, 0));
 		dot.transform.parent = M("mouth").transform;
 		dot.transform.localPosition = new Vector3(2, 0, 0); Frame(0.1f);
 		dot.StartSuck();
@@ -302,12 +304,12 @@ public class GauntletAudioPropsTests : GameTest
 		var snap = Off("snap"); var sf = snap.AddComponent<SnapFollowComponent>();
 		sf.followPlayer = sf.startOnTarget = true; snap.SetActive(true);
 		var pi = C<PlayerIntro>("intro"); pi.playerIntroObject = M("craft");
-		pi.playerPath = C<iTweenPath>("path"); pi.playerPath.nodes = new List<Vector3> { Vector3.zero, Vector3.right };
+		pi.playerPath = C<iTweenPath>("path"); pi.playerPath.nodes = new List<Vector3> { Vector3.zero, new Vector3(1, 0, 0) };
 		pi.deltaTime = 0.5f;
 		Assert.Equal(plr.position, snap.transform.position);
 		Frame(0.1f); Assert.Equal(1f, flip.localScale.x); plr.position = -plr.position;
 		Assert.Equal(0.5f, pi.playerIntroObject.transform.position.x);
-		parent.position = new Vector3(5, 5, 0); parent.rotation = Quaternion.Euler(0, 0, 90);
+		parent.position = new Vector3(5, 5, 0); parent.rotation = Quaternion.AngleAxis(90, new Vector3(0, 0, 1));
 		Frame(0.1f); Assert.Equal(-1f, flip.localScale.x);
 		Assert.Equal(0f, (pinned.position - new Vector3(1, 2, 0)).magnitude, 4);
 		Assert.Equal(Quaternion.identity, pinned.rotation);

@@ -250,7 +250,7 @@ public class MenusCalibrationHelpTests : GameTest
 		EngineHost.Run(0.8f);
 		Assert.Equal(start, player.transform.position);
 		EngineHost.Run(0.5f);
-		Assert.True(Vector3.Distance(start, player.transform.position) > 0.5f);
+		Assert.True((start - player.transform.position).magnitude > 0.5f);
 
 		var set = Make("Set");
 		set.AddComponent<CalibrationSetButton>().logic = logic;
@@ -258,7 +258,7 @@ public class MenusCalibrationHelpTests : GameTest
 		Assert.Equal(new Vector3(-0.6f, -0.3f, 0.7f), PlayerControlForCalibration.GetCalibrationAxis());
 		Assert.Equal(start, player.transform.position);
 		EngineHost.Run(0.5f);
-		Assert.True(Vector3.Distance(start, player.transform.position) < 1e-3f);
+		Assert.True((start - player.transform.position).magnitude < 1e-3f);
 
 		Messenger<GameScreen>.Invoke("exitingGameScreen", Make("UI_Other").AddComponent<GameScreen>());
 		Assert.True(player.activeSelf);

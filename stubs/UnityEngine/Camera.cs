@@ -4,11 +4,11 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		/// <summary>Width over height.</summary>
-		public float aspect { get; } = 16f / 9f;
+		public float aspect { get; set; } = 16f / 9f;
 		/// <summary>Half the view height in world units.</summary>
-		public float orthographicSize { get; } = 5f;
+		public float orthographicSize { get; set; } = 5f;
 		/// <summary>View height in pixels; the width is pixelHeight * aspect.</summary>
-		public float pixelHeight { get; } = 640f;
+		public float pixelHeight { get; set; } = 640f;
 
 		public static Camera main
 		{

@@ -89,13 +89,6 @@ namespace UnityEngine
 		public Keyframe[] keys;
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
 
-		/// <summary>Straight line from (t0, v0) to (t1, v1).</summary>
-		public static AnimationCurve Linear(float t0, float v0, float t1, float v1)
-		{
-			float s = t1 != t0 ? (v1 - v0) / (t1 - t0) : 0f;
-			return new AnimationCurve(new Keyframe(t0, v0, 0f, s), new Keyframe(t1, v1, s, 0f));
-		}
-
 		public float Evaluate(float time)
 		{
 			if (keys.Length == 0) return 0f;

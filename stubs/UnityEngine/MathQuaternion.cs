@@ -18,10 +18,6 @@ namespace UnityEngine
 			return new Quaternion(n.x * s, n.y * s, n.z * s, MathF.Cos(h));
 		}
 
-		/// <summary>Rotation by z degrees about z, then x about x, then y about y.</summary>
-		public static Quaternion Euler(float x, float y, float z) =>
-			AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
-
 		public static Quaternion Inverse(Quaternion q)
 		{
 			float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
