@@ -19,6 +19,7 @@ public class AnimationGatedSequencer : MonoBehaviour
     private int currentGateIndex;
     private int currentIndex;
     private AnimDataEntry _lastEntryPlayed;
+    private Animation _lastComponentPlayed;
 
 	// Use this for initialization
 	void Start () 
@@ -60,10 +61,10 @@ public class AnimationGatedSequencer : MonoBehaviour
         // attempt to stop previous item BEFORE playing it
         if (_lastEntryPlayed != null && _lastEntryPlayed.stopOnAdvance)
         {
-            var clip = comp.GetClip(_lastEntryPlayed.animation);
+            var clip = _lastComponentPlayed.GetClip(_lastEntryPlayed.animation);
             if (clip.wrapMode == WrapMode.Loop)
             {
-                comp.Stop(_lastEntryPlayed.animation);
+                _lastComponentPlayed.Stop(_lastEntryPlayed.animation);
             }
         }
 
@@ -75,6 +76,7 @@ public class AnimationGatedSequencer : MonoBehaviour
         gateList[currentGateIndex].PlayedAnims++;
 
         _lastEntryPlayed = indexedItem;
+        _lastComponentPlayed = comp;
     }
 
 

@@ -47,11 +47,9 @@ public class GauntletCannon : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // This countdown uses Time.deltaTime while firing uses TimeManager.deltaTime, so the delay
-        // ignores that game clock.
         if (activiationDelay > 0f)
         {
-            activiationDelay -= Time.deltaTime;
+            activiationDelay -= TimeManager.deltaTime;
             return;
         }
 

@@ -115,9 +115,10 @@ public class GauntletLivesHUD : MonoBehaviour
 
         //animate away the final live icon
         int currentLivesShown = livesLeft;
-        // The icon just past the remaining lives is the one lost; at full lives there is none to
-        // animate. liveIcons must hold the maximum lives count of icons.
-        if (currentLivesShown < DifficultyModeSetup.GetMaxLivesForDifficulty())
+        // The icon just past the remaining lives is the one lost; at full lives, or below zero
+        // after a revive at 0 lives, there is none to animate. liveIcons must hold the maximum
+        // lives count of icons.
+        if (currentLivesShown >= 0 && currentLivesShown < DifficultyModeSetup.GetMaxLivesForDifficulty())
         {
             GameObject icon = liveIcons[currentLivesShown];
             icon.SetActive(true);

@@ -190,15 +190,12 @@ public class LeverAnimationTrigger : MonoBehaviour
 					CurrentSpeed = 0.0f;
 				}
 				Go.to(this, easeTimeForClose, new GoTweenConfig().floatProp("CurrentSpeed", backwardSpeed).setEaseType(easeTypeForClose)); 
+
+                StopCrankUp();
+                PlayCrankDown();
+                Fabric.EventManager.Instance.PostEvent(_switchRelease, Fabric.EventAction.PlaySound, gameObject);
+
+                _currentState = LeverState.Closing;
 			}
-
-            // These run for any collider leaving, not only the player, so other objects exiting
-            // also switch the lever to closing.
-            StopCrankUp();
-            PlayCrankDown();
-            Fabric.EventManager.Instance.PostEvent(_switchRelease, Fabric.EventAction.PlaySound, gameObject);
-
-			
-            _currentState = LeverState.Closing;
 		}
 }

@@ -57,17 +57,23 @@ namespace UnityEngine
 				foreach (var co in coroutines.ToArray()) if (!co.done && frame >= co.ready) Step(co);
 				coroutines.RemoveAll(co => co.done);
 				foreach (var c in live.ToArray()) if (c.on && c.started) Send(c, "LateUpdate");
-				while (true)
-				{
-					now = Time.time + 1e-4f;
-					foreach (var t in timed) if (t.due <= now) doomed.Add(t.obj);
-					timed.RemoveAll(t => t.due <= now);
-					if (doomed.Count > 0) { var d = doomed.ToArray(); doomed.Clear(); foreach (var o in d) Kill(o); }
-					else if (loads.Count > 0) { var l = loads[0]; loads.RemoveAt(0); Load(l.level, l.op); }
-					else break;
-				}
+				Settle();
 			}
 			finally { inFrame = false; }
+		}
+
+		/// <summary>The end of a step: due timed destroys, deferred destroys, then level loads.</summary>
+		static void Settle()
+		{
+			while (true)
+			{
+				float now = Time.time + 1e-4f;
+				foreach (var t in timed) if (t.due <= now) doomed.Add(t.obj);
+				timed.RemoveAll(t => t.due <= now);
+				if (doomed.Count > 0) { var d = doomed.ToArray(); doomed.Clear(); foreach (var o in d) Kill(o); }
+				else if (loads.Count > 0) { var l = loads[0]; loads.RemoveAt(0); Load(l.level, l.op); }
+				else break;
+			}
 		}
 
 		/// <summary>Frames of step seconds (the last one shorter) until seconds have passed.</summary>
@@ -77,15 +83,22 @@ namespace UnityEngine
 			for (int i = 0; i < n; i++) Frame(i < n - 1 ? step : seconds - step * (n - 1));
 		}
 
-		/// <summary>OnTriggerEnter(Collider) on each object with the other's Collider (a BoxCollider is added where none).</summary>
+		/// <summary>OnTriggerEnter(Collider) on each object with the other's Collider (a BoxCollider is added where none); as in the engine's physics step, a Destroy from these messages takes effect after them.</summary>
 		public static void Touch(GameObject a, GameObject b) => Contact(a, b, "OnTriggerEnter");
 		public static void Untouch(GameObject a, GameObject b) => Contact(a, b, "OnTriggerExit");
 
 		static void Contact(GameObject a, GameObject b, string message)
 		{
 			Collider ca = a.GetComponent<Collider>() ?? a.AddComponent<BoxCollider>(), cb = b.GetComponent<Collider>() ?? b.AddComponent<BoxCollider>();
-			if (a.activeInHierarchy) foreach (var c in a.components.ToArray()) Send(c, message, cb);
-			if (b.activeInHierarchy) foreach (var c in b.components.ToArray()) Send(c, message, ca);
+			bool outer = !inFrame;
+			inFrame = true;
+			try
+			{
+				if (a.activeInHierarchy) foreach (var c in a.components.ToArray()) Send(c, message, cb);
+				if (b.activeInHierarchy) foreach (var c in b.components.ToArray()) Send(c, message, ca);
+				if (outer) Settle();
+			}
+			finally { if (outer) inFrame = false; }
 		}
 
 		/// <summary>A new asset object registered under name: no messages run on it or on children parented to it.</summary>

@@ -54,14 +54,17 @@ namespace HutongGames.PlayMaker.Actions{
                 _timeLeft = fadeTime.Value;
             }
 
-            // Step assumes every frame lasts as long as this one: 1 s fade at 0.02 s frames gives
-            // 0.02 per frame; uneven frames end at a volume other than zero until the final set
-            // below.
-            _volStep = TimeManager.deltaTime / _timeLeft;            
 		}
 		
 		public override void OnUpdate()
 		{
+            // The step is worked out each frame from the volume and the time left, so uneven
+            // frames still reach zero at fadeTime and never pass below it.
+            _volStep = _vol;
+            if(_timeLeft > TimeManager.deltaTime)
+            {
+                _volStep = _vol * TimeManager.deltaTime / _timeLeft;
+            }
             _timeLeft -= TimeManager.deltaTime;
             _vol -= _volStep;
             SetVolume();
