@@ -5,10 +5,10 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
-using Gate = SpawnerComponent.SpawnerGate;
-using Spawn = SpawnerComponent.SpawnerDataEntry;
-using Entry = DifficultyModeSetup.DifficultyEntry;
-using Mode = DifficultyMode.DMode;
+using SpawnerGate = SpawnerComponent.SpawnerGate;
+using SpawnerDataEntry = SpawnerComponent.SpawnerDataEntry;
+using DifficultyEntry = DifficultyModeSetup.DifficultyEntry;
+using DMode = DifficultyMode.DMode;
 
 public static class Program
 {
@@ -17,120 +17,161 @@ public static class Program
 	static PlayerControl player;
 
 	/// <summary>A scene object, inactive until set up (as a saved scene).</summary>
-	static GameObject New(string name, string tag = "Untagged", float x = 0f, float y = 0f, float w = 0f, float h = 0f, GameObject parent = null)
+	static GameObject MakeObject(string name, string tag = "Untagged", float x = 0f, float y = 0f, float width = 0f, float height = 0f, GameObject parent = null)
 	{
-		var g = new GameObject(name) { tag = tag };
-		if (parent != null) g.transform.parent = parent.transform;
-		else { g.SetActive(false); roots.Add(g); }
-		g.transform.position = new Vector3(x, y, 0f);
-		if (w > 0f) g.AddComponent<BoxCollider>().size = new Vector3(w, h, 1f);
-		return g;
+		var sceneObject = new GameObject(name) { tag = tag };
+		if (parent != null)
+			sceneObject.transform.parent = parent.transform;
+		else
+		{
+			sceneObject.SetActive(false);
+			roots.Add(sceneObject);
+		}
+		sceneObject.transform.position = new Vector3(x, y, 0f);
+		if (width > 0f)
+			sceneObject.AddComponent<BoxCollider>().size = new Vector3(width, height, 1f);
+		return sceneObject;
 	}
 
-	static T Add<T>(GameObject g, Action<T> set = null) where T : Component
+	static T AddComponent<T>(GameObject target, Action<T> setUp = null) where T : Component
 	{
-		var c = g.AddComponent<T>();
-		set?.Invoke(c);
-		return c;
+		var component = target.AddComponent<T>();
+		setUp?.Invoke(component);
+		return component;
 	}
 
 	/// <summary>Wakes the built objects in order, as a level load does.</summary>
 	static void Wake()
 	{
-		foreach (var g in roots) g.SetActive(true);
+		foreach (var root in roots)
+			root.SetActive(true);
 		roots.Clear();
 	}
 
 	static void MainMenu()
 	{
-		Add<ScreenManager>(New("UI Root"));
-		Add<SocialGamingManager>(New("SocialGamingManager"));
-		var awards = New("AwardManager");
-		foreach (Mode m in Enum.GetValues(typeof(Mode)))
-			foreach (AwardType a in Enum.GetValues(typeof(AwardType)))
-				Add<AwardDataComponent>(New(m + " " + a, parent: awards), d => {
-					d.awardID = (int)m * 3 + (int)a + 1; d.displayName = "Lockdown " + m + " " + a; d.gameCenterID = ("lockdown." + m + "." + a).ToLower(); });
-		Add<AwardManager>(awards);
+		AddComponent<ScreenManager>(MakeObject("UI Root"));
+		AddComponent<SocialGamingManager>(MakeObject("SocialGamingManager"));
+		var awards = MakeObject("AwardManager");
+		foreach (DMode mode in Enum.GetValues(typeof(DMode)))
+			foreach (AwardType award in Enum.GetValues(typeof(AwardType)))
+				AddComponent<AwardDataComponent>(MakeObject(mode + " " + award, parent: awards), d => {
+					d.awardID = (int)mode * 3 + (int)award + 1;
+					d.displayName = "Lockdown " + mode + " " + award;
+					d.gameCenterID = ("lockdown." + mode + "." + award).ToLower();
+				});
+		AddComponent<AwardManager>(awards);
 		Wake();
 	}
 
 	static void Lockdown()
 	{
-		Add<ScreenManager>(New("UI Root"));
-		var p = New("Player", "Player", -18f, 0f, 2f, 2f);
-		Add<Animation>(p).AddClip(new AnimationClip { length = 0.5f }, "damage");
+		AddComponent<ScreenManager>(MakeObject("UI Root"));
+		var playerObject = MakeObject("Player", "Player", -18f, 0f, 2f, 2f);
+		AddComponent<Animation>(playerObject).AddClip(new AnimationClip { length = 0.5f }, "damage");
 		var target = EngineHost.NewPrefab("EndGameTarget");
 		target.AddComponent<RevivalTarget>();
-		player = Add<PlayerControl>(p, c => {
-			c.playeDeathPrefab = EngineHost.NewPrefab("PlayerDeath"); c.smokePrefab = EngineHost.NewPrefab("Smoke");
-			c.tiltTargetReticlePrefab = EngineHost.NewPrefab("TiltReticle"); c.endGameTargetPrefab = target; c.crashHitEventName = "common/player/crash_hit"; });
-		Add<WorldBoundary>(New("WorldBounds", "worldBounds"), b => { b.width = 40f; b.height = 12f; });
-		var cam = New("Main Camera", "MainCamera");
-		Add<Camera>(cam); Add<CameraWhiteFlash>(cam); Add<CameraShakeEffects>(cam);
+		player = AddComponent<PlayerControl>(playerObject, c => {
+			c.playeDeathPrefab = EngineHost.NewPrefab("PlayerDeath");
+			c.smokePrefab = EngineHost.NewPrefab("Smoke");
+			c.tiltTargetReticlePrefab = EngineHost.NewPrefab("TiltReticle");
+			c.endGameTargetPrefab = target;
+			c.crashHitEventName = "common/player/crash_hit";
+		});
+		AddComponent<WorldBoundary>(MakeObject("WorldBounds", "worldBounds"), b => {
+			b.width = 40f;
+			b.height = 12f;
+		});
+		var camera = MakeObject("Main Camera", "MainCamera");
+		AddComponent<Camera>(camera);
+		AddComponent<CameraWhiteFlash>(camera);
+		AddComponent<CameraShakeEffects>(camera);
 
 		// The spawner sets: DifficultyModeSetup wakes the one for the difficulty. The normal set's
 		// spawner drops a dot in the top right corner every two seconds.
-		var easy = New("EasySpawners"); Add<CheckpointMonitor>(easy);
-		var normal = New("NormalSpawners");
-		roots.Remove(easy); roots.Remove(normal);
+		var easy = MakeObject("EasySpawners");
+		AddComponent<CheckpointMonitor>(easy);
+		var normal = MakeObject("NormalSpawners");
+		roots.Remove(easy);
+		roots.Remove(normal);
 		var dot = EngineHost.NewPrefab("Dot");
 		dot.transform.position = new Vector3(19f, 5f, 0f);
 		dot.AddComponent<BoxCollider>().size = new Vector3(2f, 2f, 1f);
 		dot.AddComponent<KillPlayerCollider>();
 		dot.AddComponent<DestroyObjectAfterElapsedTime>().timeToLive = 1.5f;
-		Add<SpawnerComponent>(New("CornerSpawner", parent: normal), s => s.gateList = new List<Gate> {
-			new Gate { loopSpawnList = true, spawnCount = 1000, spawnList = new List<Spawn> { new Spawn { prefab = dot, delayTilNextPrefab = 2f } } } });
-		Add<CheckpointMonitor>(normal);
+		AddComponent<SpawnerComponent>(MakeObject("CornerSpawner", parent: normal), s => s.gateList = new List<SpawnerGate> {
+			new SpawnerGate { loopSpawnList = true, spawnCount = 1000, spawnList = new List<SpawnerDataEntry> { new SpawnerDataEntry { prefab = dot, delayTilNextPrefab = 2f } } } });
+		AddComponent<CheckpointMonitor>(normal);
 
-		var gc = New("GameController", "GameController");
-		Add<GameFlowControl>(gc, f => f.gameType = GameType.Lockdown);
-		Add<DifficultyModeSetup>(gc, d => {
-			d.easySpawners = easy; d.normalSpawners = normal;
-			d.entries = new List<Entry> { new Entry { mode = Mode.Easy, lives = 3 }, new Entry { mode = Mode.Normal, lives = 2 }, new Entry { mode = Mode.Hard, lives = 1 } };
+		var gameController = MakeObject("GameController", "GameController");
+		AddComponent<GameFlowControl>(gameController, f => f.gameType = GameType.Lockdown);
+		AddComponent<DifficultyModeSetup>(gameController, d => {
+			d.easySpawners = easy;
+			d.normalSpawners = normal;
+			d.entries = new List<DifficultyEntry> { new DifficultyEntry { mode = DMode.Easy, lives = 3 }, new DifficultyEntry { mode = DMode.Normal, lives = 2 },
+				new DifficultyEntry { mode = DMode.Hard, lives = 1 } };
 		});
-		var keeper = New("ScoreKeeper", "scoreKeeper");
-		Add<ScoreData>(keeper);
-		Add<LeaderboardModel>(keeper, l => l.gameTypeLeaderboard = GameType.Lockdown);
-		var listeners = New("AwardListeners");
+		var keeper = MakeObject("ScoreKeeper", "scoreKeeper");
+		AddComponent<ScoreData>(keeper);
+		AddComponent<LeaderboardModel>(keeper, l => l.gameTypeLeaderboard = GameType.Lockdown);
+		var listeners = MakeObject("AwardListeners");
 		// The award IDs match the AwardManager's children: 1-3 easy, 4-6 normal, 7-9 hard.
-		Func<int, GauntletAwardListener.GauntletAwardSet> set = i => new GauntletAwardListener.GauntletAwardSet { finishedID = i, pointoniumID = i + 1, firstTryID = i + 2 };
-		Add<GauntletAwardListener>(listeners, a => { a.easy = set(1); a.normal = set(4); a.hard = set(7); });
-		Add<FirstTryListener>(listeners);
+		Func<int, GauntletAwardListener.GauntletAwardSet> awardSet = i => new GauntletAwardListener.GauntletAwardSet { finishedID = i, pointoniumID = i + 1, firstTryID = i + 2 };
+		AddComponent<GauntletAwardListener>(listeners, a => {
+			a.easy = awardSet(1);
+			a.normal = awardSet(4);
+			a.hard = awardSet(7);
+		});
+		AddComponent<FirstTryListener>(listeners);
 
-		var pickup = New("Pointonium", x: -12f, w: 1f, h: 1f);
-		Add<GauntletPointonium>(pickup, g => { g.targetObject = pickup; g.value = GauntletPointonium.PointoniumValue.XtraLarge; g.explosionPrefab = EngineHost.NewPrefab("PointoniumBurst"); });
-		Add<KillPlayerCollider>(New("Hazard", x: -6f, y: -5f, w: 2f, h: 2f));
-		Add<Checkpoint>(New("Checkpoint", x: -2f, w: 0.5f, h: 12f));
-		Add<FinishLine>(New("FinishLine", x: 10f, w: 0.5f, h: 4f));
+		var pickup = MakeObject("Pointonium", x: -12f, width: 1f, height: 1f);
+		AddComponent<GauntletPointonium>(pickup, g => {
+			g.targetObject = pickup;
+			g.value = GauntletPointonium.PointoniumValue.XtraLarge;
+			g.explosionPrefab = EngineHost.NewPrefab("PointoniumBurst");
+		});
+		AddComponent<KillPlayerCollider>(MakeObject("Hazard", x: -6f, y: -5f, width: 2f, height: 2f));
+		AddComponent<Checkpoint>(MakeObject("Checkpoint", x: -2f, width: 0.5f, height: 12f));
+		AddComponent<FinishLine>(MakeObject("FinishLine", x: 10f, width: 0.5f, height: 4f));
 		Wake();
 	}
 
 	/// <summary>The physics: trigger enter and exit when the player's box meets another collider.</summary>
 	static void Contacts()
 	{
-		if (!player || !player.gameObject.activeInHierarchy) return;
-		var pb = player.GetComponent<Collider>().bounds;
-		foreach (var g in EngineHost.SceneObjects)
+		if (!player || !player.gameObject.activeInHierarchy)
+			return;
+		var playerBounds = player.GetComponent<Collider>().bounds;
+		foreach (var sceneObject in EngineHost.SceneObjects)
 		{
-			var c = g.GetComponent<Collider>();
-			if (g == player.gameObject || c == null || !g.activeInHierarchy) continue;
-			var b = c.bounds;
-			bool touching = Math.Abs(b.center.x - pb.center.x) * 2f <= b.size.x + pb.size.x && Math.Abs(b.center.y - pb.center.y) * 2f <= b.size.y + pb.size.y;
-			if (touching && inside.Add(g)) { Console.WriteLine($"  touch {g.name} at t={Time.time:0.00}"); EngineHost.Touch(player.gameObject, g); }
-			else if (!touching && inside.Remove(g)) EngineHost.Untouch(player.gameObject, g);
+			var collider = sceneObject.GetComponent<Collider>();
+			if (sceneObject == player.gameObject || collider == null || !sceneObject.activeInHierarchy)
+				continue;
+			var bounds = collider.bounds;
+			bool touching = Math.Abs(bounds.center.x - playerBounds.center.x) * 2f <= bounds.size.x + playerBounds.size.x && Math.Abs(bounds.center.y - playerBounds.center.y) * 2f <= bounds.size.y + playerBounds.size.y;
+			if (touching && inside.Add(sceneObject))
+			{
+				Console.WriteLine($"  touch {sceneObject.name} at t={Time.time:0.00}");
+				EngineHost.Touch(player.gameObject, sceneObject);
+			}
+			else if (!touching && inside.Remove(sceneObject))
+				EngineHost.Untouch(player.gameObject, sceneObject);
 		}
 	}
 
 	public static void Main(string[] args)
 	{
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-		float tx = args.Length > 1 ? float.Parse(args[0], CultureInfo.InvariantCulture) : 0.2f;
-		float ty = args.Length > 1 ? float.Parse(args[1], CultureInfo.InvariantCulture) : -0.55f;
+		float tiltX = args.Length > 1 ? float.Parse(args[0], CultureInfo.InvariantCulture) : 0.2f;
+		float tiltY = args.Length > 1 ? float.Parse(args[1], CultureInfo.InvariantCulture) : -0.55f;
 		// A device under gravity: the reading is one unit long.
-		var tilt = new Vector3(tx, ty, -Mathf.Sqrt(Mathf.Max(0f, 1f - tx * tx - ty * ty)));
+		var tilt = new Vector3(tiltX, tiltY, -Mathf.Sqrt(Mathf.Max(0f, 1f - tiltX * tiltX - tiltY * tiltY)));
 		UnityEngine.Random.seed = 7;
 		EngineHost.RegisterLevel("MainMenu", MainMenu);
-		EngineHost.RegisterLevel("EmptyLoadingScene", () => { Add<SceneLoader>(New("SceneLoader"), s => s.animDelay = 0.2f); Wake(); });
+		EngineHost.RegisterLevel("EmptyLoadingScene", () => {
+			AddComponent<SceneLoader>(MakeObject("SceneLoader"), s => s.animDelay = 0.2f);
+			Wake();
+		});
 		EngineHost.RegisterLevel("Lockdown", Lockdown);
 
 		Application.LoadLevel("MainMenu");
@@ -150,16 +191,19 @@ public static class Program
 			{
 				level = Application.loadedLevelName;
 				Console.WriteLine($"Level {level} loaded at t={Time.time:0.00}");
-				if (level == "Lockdown") start = Time.time;
+				if (level == "Lockdown")
+					start = Time.time;
 			}
 			Contacts();
-			var sm = ScreenManager.instance;
-			if (sm != null)
-				foreach (var s in sm.screens.Append(sm.loadScreen))
-					if (s != null && seen.Add(s)) screens.Add(s.name);
+			var screenManager = ScreenManager.instance;
+			if (screenManager != null)
+				foreach (var screen in screenManager.screens.Append(screenManager.loadScreen))
+					if (screen != null && seen.Add(screen))
+						screens.Add(screen.name);
 			if (player && player.gameObject.activeSelf && frame % 60 == 0)
 				Console.WriteLine($"t={Time.time,5:0.00} pos=({player.transform.position.x,6:0.00},{player.transform.position.y,6:0.00}) {player.playerState,-10} lives={player.totalLives}");
-			if (screens.Contains("UI_GameOver")) break;
+			if (screens.Contains("UI_GameOver"))
+				break;
 		}
 
 		var score = GameObject.FindGameObjectWithTag("scoreKeeper").GetComponent<ScoreData>();

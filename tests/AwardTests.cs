@@ -13,23 +13,23 @@ public class AwardTests : GameTest
 		var root = Make("Awards", "Untagged", typeof(AwardManager));
 		foreach (int id in ids)
 		{
-			var a = Child(root, "award" + id).AddComponent<AwardDataComponent>();
-			a.awardID = id;
-			a.gameType = id >= 10 ? GameType.PointoniumMines : GameType.Lockdown;
-			a.displayName = "Medal " + id;
-			a.gameCenterID = "gc." + id;
+			var award = Child(root, "award" + id).AddComponent<AwardDataComponent>();
+			award.awardID = id;
+			award.gameType = id >= 10 ? GameType.PointoniumMines : GameType.Lockdown;
+			award.displayName = "Medal " + id;
+			award.gameCenterID = "gc." + id;
 		}
 	}
 
 	static GameObject Child(GameObject parent, string name, bool active = true)
 	{
-		var go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		go.SetActive(active);
-		return go;
+		var child = new GameObject(name);
+		child.transform.parent = parent.transform;
+		child.SetActive(active);
+		return child;
 	}
 
-	static GauntletAwardListener.GauntletAwardSet Set(int first) =>
+	static GauntletAwardListener.GauntletAwardSet AwardSet(int first) =>
 		new GauntletAwardListener.GauntletAwardSet { finishedID = first, pointoniumID = first + 1, firstTryID = first + 2 };
 
 	/// <summary>Lockdown level with the difficulty stored, and the gauntlet's award sets 1-3, 4-6, 7-9.</summary>
@@ -37,8 +37,10 @@ public class AwardTests : GameTest
 	{
 		Application.LoadLevel("Lockdown");
 		DifficultyMode.SetDifficulty(DifficultyMode.GetDifficultyKey(), mode);
-		var g = Make("Gauntlet").AddComponent<GauntletAwardListener>();
-		g.easy = Set(1); g.normal = Set(4); g.hard = Set(7);
+		var gauntlet = Make("Gauntlet").AddComponent<GauntletAwardListener>();
+		gauntlet.easy = AwardSet(1);
+		gauntlet.normal = AwardSet(4);
+		gauntlet.hard = AwardSet(7);
 	}
 
 	[Theory]
@@ -134,16 +136,16 @@ public class AwardTests : GameTest
 	/// <summary>A medal viewer child with its locked (shown) and unlocked (hidden) medals and the ids of both levels.</summary>
 	static GameOverMedalViewer Viewer(GameObject parent, AwardType type, GameOverCycleDifficultyButton button)
 	{
-		var v = Child(parent, type.ToString()).AddComponent<GameOverMedalViewer>();
-		v.lockedObj = Child(v.gameObject, "Locked");
-		v.unlockedObj = Child(v.gameObject, "Unlocked", false);
-		v.awardType = type;
-		v.difficultyButton = button;
-		v.levels = new List<GameOverMedalViewer.LevelMedalsEntry> { Entry(GameType.Lockdown, 1 + (int)type), Entry(GameType.PointoniumMines, 11 + (int)type) };
-		return v;
+		var viewer = Child(parent, type.ToString()).AddComponent<GameOverMedalViewer>();
+		viewer.lockedObj = Child(viewer.gameObject, "Locked");
+		viewer.unlockedObj = Child(viewer.gameObject, "Unlocked", false);
+		viewer.awardType = type;
+		viewer.difficultyButton = button;
+		viewer.levels = new List<GameOverMedalViewer.LevelMedalsEntry> { LevelEntry(GameType.Lockdown, 1 + (int)type), LevelEntry(GameType.PointoniumMines, 11 + (int)type) };
+		return viewer;
 	}
 
-	static GameOverMedalViewer.LevelMedalsEntry Entry(GameType level, int easy) => new GameOverMedalViewer.LevelMedalsEntry
+	static GameOverMedalViewer.LevelMedalsEntry LevelEntry(GameType level, int easy) => new GameOverMedalViewer.LevelMedalsEntry
 	{
 		level = level,
 		easy = new GameOverMedalViewer.MedalViewEntry { awardID = easy },
@@ -153,17 +155,17 @@ public class AwardTests : GameTest
 
 	static GameOverCycleDifficultyButton CycleButton(GameObject parent)
 	{
-		var b = Child(parent, "Cycle", false).AddComponent<GameOverCycleDifficultyButton>();
-		b.difficulties = new List<DMode> { DMode.Easy, DMode.Normal, DMode.Hard };
-		b.buttonLabel = Child(b.gameObject, "Label").AddComponent<UILabel>();
-		b.gameObject.SetActive(true);
-		return b;
+		var button = Child(parent, "Cycle", false).AddComponent<GameOverCycleDifficultyButton>();
+		button.difficulties = new List<DMode> { DMode.Easy, DMode.Normal, DMode.Hard };
+		button.buttonLabel = Child(button.gameObject, "Label").AddComponent<UILabel>();
+		button.gameObject.SetActive(true);
+		return button;
 	}
 
 	/// <summary>True when the first medal is shown at full size and the other hidden.</summary>
 	static bool Shows(GameObject on, GameObject off) => on.activeSelf && !off.activeSelf && on.transform.localScale.Equals(Vector3.one);
 
-	static bool Shows(GameOverMedalViewer v) => Shows(v.unlockedObj, v.lockedObj);
+	static bool Shows(GameOverMedalViewer viewer) => Shows(viewer.unlockedObj, viewer.lockedObj);
 
 	[Fact]
 	public void ResultsScreenSlamsInEachMedalEarnedThisSessionOneScreenAtATime()
@@ -175,9 +177,12 @@ public class AwardTests : GameTest
 		Make("UICamera", "UICamera", typeof(CameraShakeEffects));
 		var slam = EngineHost.NewPrefab("UI_MedalSlammerScreen");
 		var screen = slam.AddComponent<MedalSlammerScreen>();
-		(screen.finishedPosition = Child(slam, "FinishedAt").transform).position = new Vector3(-2, 1, 0);
-		(screen.pointoniumPosition = Child(slam, "PointoniumAt").transform).position = new Vector3(0, 1, 0);
-		(screen.firstTryPosition = Child(slam, "FirstTryAt").transform).position = new Vector3(2, 1, 0);
+		screen.finishedPosition = Child(slam, "FinishedAt").transform;
+		screen.finishedPosition.position = new Vector3(-2, 1, 0);
+		screen.pointoniumPosition = Child(slam, "PointoniumAt").transform;
+		screen.pointoniumPosition.position = new Vector3(0, 1, 0);
+		screen.firstTryPosition = Child(slam, "FirstTryAt").transform;
+		screen.firstTryPosition.position = new Vector3(2, 1, 0);
 		var holder = Child(slam, "Holder");
 		var tweener = holder.AddComponent<MedalSlammerTweener>();
 		tweener.parentScreen = screen;
@@ -193,8 +198,8 @@ public class AwardTests : GameTest
 		var slams = new List<string>();
 		Messenger<AwardType>.AddListener("finishedSlam", t =>
 		{
-			var h = ScreenManager.instance.screens[0].GetComponentInChildren<MedalSlammerTweener>().transform;
-			slams.Add(t + " " + h.position + " " + h.localScale);
+			var slammed = ScreenManager.instance.screens[0].GetComponentInChildren<MedalSlammerTweener>().transform;
+			slams.Add(t + " " + slammed.position + " " + slammed.localScale);
 		});
 		var results = Make("UI_GameOver");
 		var toggle = Child(results, "Toggle").AddComponent<UIButton>();

@@ -4,81 +4,112 @@ using System.Linq;
 using HutongGames.PlayMaker.Actions;
 using UnityEngine;
 using Xunit;
-using D = DifficultyMode.DMode;
-using Entry = SpawnerComponent.SpawnerDataEntry;
-using Gate = SpawnerComponent.SpawnerGate;
-using Seq = AnimationGatedSequencer;
 
 // checkpoints, spawning, difficulty, level loading, screens, buttons
 public class CheckpointsLevelsScreensTests : GameTest
 {
-	static GameObject Off(string name) { var g = Make(name); g.SetActive(false); return g; }
-	static bool On(string n) => EngineHost.SceneObjects.Any(g => g.name == n && g.activeSelf);
-	static void Click(GameObject go) => go.SendMessage("OnClick");
-	static List<string> Heard(string msg) { var l = new List<string>(); Messenger.AddListener(msg, () => l.Add(msg)); return l; }
+	static GameObject Off(string name)
+	{
+		var gameObject = Make(name);
+		gameObject.SetActive(false);
+		return gameObject;
+	}
+
+	static bool On(string name) => EngineHost.SceneObjects.Any(g => g.name == name && g.activeSelf);
+	static void Click(GameObject button) => button.SendMessage("OnClick");
+
+	static List<string> Heard(string message)
+	{
+		var heard = new List<string>();
+		Messenger.AddListener(message, () => heard.Add(message));
+		return heard;
+	}
+
 	static string Spawned() => string.Join(" ", EngineHost.SceneObjects.Where(g => g.name.EndsWith("(Clone)")).Select(g => g.name[..^7]));
 	static void Save(string key, int count) => PlayerPrefs.SetString(key + "_checkpoints", "{\"checkpointcount\":" + count + "}");
-	static void Level(string name, Action build = null) { EngineHost.RegisterLevel(name, build ?? (() => { })); Application.LoadLevel(name); }
-	static int Progress(string level, D d) => CheckpointProgressData.GetData(level, d).checkpointCount;
-	static string Names(IEnumerable<GameObject> gs) => string.Join(" ", gs.Select(g => g.name));
-	static List<D> All() => new List<D> { D.Easy, D.Normal, D.Hard };
+
+	static void Level(string name, Action build = null)
+	{
+		EngineHost.RegisterLevel(name, build ?? (() => { }));
+		Application.LoadLevel(name);
+	}
+
+	static int Progress(string level, DifficultyMode.DMode mode) => CheckpointProgressData.GetData(level, mode).checkpointCount;
+	static string Names(IEnumerable<GameObject> gameObjects) => string.Join(" ", gameObjects.Select(g => g.name));
+	static List<DifficultyMode.DMode> AllModes() => new() { DifficultyMode.DMode.Easy, DifficultyMode.DMode.Normal, DifficultyMode.DMode.Hard };
 	static ScreenManager Screens() => Make("UIRoot").AddComponent<ScreenManager>();
 	static UILabel Label() => Make("Label").AddComponent<UILabel>();
 	static UIFilledSprite Bar() => Make("Bar").AddComponent<UIFilledSprite>();
-	static List<GameObject> Marks(int n) => Enumerable.Range(0, n).Select(i => Make("M" + i)).ToList();
+	static List<GameObject> Marks(int count) => Enumerable.Range(0, count).Select(i => Make("M" + i)).ToList();
 
 	// gates: (spawn count, checkpoint gate); gate i spawns "g"+i every second
-	static SpawnerComponent Spawner(GameObject parent, params (int n, bool cp)[] gates)
+	static SpawnerComponent Spawner(GameObject parent, params (int spawnCount, bool checkpointGate)[] gates)
 	{
-		var go = Off("S");
-		go.transform.parent = parent.transform;
-		var s = go.AddComponent<SpawnerComponent>();
-		s.gateList = gates.Select((g, i) => new Gate { spawnCount = g.n, checkpointGate = g.cp, spawnList = new List<Entry> { new Entry { prefab = EngineHost.NewPrefab("g" + i) } } }).ToList();
-		go.SetActive(true);
-		return s;
+		var spawnerObject = Off("S");
+		spawnerObject.transform.parent = parent.transform;
+		var spawner = spawnerObject.AddComponent<SpawnerComponent>();
+		spawner.gateList = gates.Select((g, i) => new SpawnerComponent.SpawnerGate { spawnCount = g.spawnCount, checkpointGate = g.checkpointGate, spawnList = new() { new() { prefab = EngineHost.NewPrefab("g" + i) } } }).ToList();
+		spawnerObject.SetActive(true);
+		return spawner;
 	}
 
-	static GameObject Monitored(params (int n, bool cp)[] gates)
+	static GameObject Monitored(params (int spawnCount, bool checkpointGate)[] gates)
 	{
-		var set = Off("Spawners");
-		set.AddComponent<CheckpointMonitor>();
-		Spawner(set, gates);
-		set.SetActive(true);
-		return set;
+		var spawners = Off("Spawners");
+		spawners.AddComponent<CheckpointMonitor>();
+		Spawner(spawners, gates);
+		spawners.SetActive(true);
+		return spawners;
 	}
 
 	StartingPrefabSelector Layouts()
 	{
-		var sel = Make("Selector").AddComponent<StartingPrefabSelector>();
-		(sel.startingInstance, sel.checkpointInstance, sel.checkpoint2Instance) = (Off("Start"), Off("CP"), Off("CP2"));
-		return sel;
+		var selector = Make("Selector").AddComponent<StartingPrefabSelector>();
+		selector.startingInstance = Off("Start");
+		selector.checkpointInstance = Off("CP");
+		selector.checkpoint2Instance = Off("CP2");
+		return selector;
 	}
 
 	[Fact]
 	public void CheckpointSavesTheReloadResumesTheFinishClears()
 	{
-		GameObject set = null;
-		Level("L1", () => { Layouts(); set = Monitored((2, false), (1, true), (5, false)); });
+		GameObject spawners = null;
+		Level("L1", () =>
+		{
+			Layouts();
+			spawners = Monitored((2, false), (1, true), (5, false));
+		});
 		var onload = new List<(CheckpointTag, int)>();
 		Messenger<CheckpointTag, int>.AddListener("onload", (t, n) => onload.Add((t, n)));
 		EngineHost.Run(3.5f);
-		Assert.Equal(((CheckpointTag.Start, 0), true, "g0 g0 g1"), (onload.Single(), On("Start"), Spawned()));
+		Assert.Equal((CheckpointTag.Start, 0), onload.Single());
+		Assert.True(On("Start"));
+		Assert.Equal("g0 g0 g1", Spawned());
 		var cleared = Heard("Checkpointcleared");
-		var (player, checkpoint) = (Make("P", "Player"), Make("C", "Untagged", typeof(Checkpoint)));
+		var player = Make("P", "Player");
+		var checkpoint = Make("C", "Untagged", typeof(Checkpoint));
 		EngineHost.Touch(Make("Rock"), checkpoint);
 		EngineHost.Touch(player, checkpoint);
 		EngineHost.Touch(player, checkpoint);
-		Assert.Equal((1, 1, 0), (cleared.Count, Progress("L1", D.Normal), Progress("L1", D.Hard)));
+		Assert.Single(cleared);
+		Assert.Equal(1, Progress("L1", DifficultyMode.DMode.Normal));
+		Assert.Equal(0, Progress("L1", DifficultyMode.DMode.Hard));
 		Application.LoadLevel("L1");
 		EngineHost.Run(2.01f);
-		Assert.Equal(((CheckpointTag.Checkpoint, 1), true, false, "g2 g2"), (onload.Last(), On("CP"), On("Start"), Spawned()));
+		Assert.Equal((CheckpointTag.Checkpoint, 1), onload.Last());
+		Assert.True(On("CP"));
+		Assert.False(On("Start"));
+		Assert.Equal("g2 g2", Spawned());
 
 		var award = Heard("gr_finished_award");
 		var finish = Make("F", "Untagged", typeof(FinishLine));
 		player = Make("P", "Player");
 		EngineHost.Touch(player, finish);
 		EngineHost.Touch(player, finish);
-		Assert.Equal((1, true, 0), (award.Count, set.GetComponent<CheckpointMonitor>().Finished, Progress("L1", D.Normal)));
+		Assert.Single(award);
+		Assert.True(spawners.GetComponent<CheckpointMonitor>().Finished);
+		Assert.Equal(0, Progress("L1", DifficultyMode.DMode.Normal));
 		Assert.Equal(new[] { "common/checkpoint", "common/finishline" }, Posted());
 	}
 
@@ -87,10 +118,11 @@ public class CheckpointsLevelsScreensTests : GameTest
 	[InlineData(2, true, "CP2")]
 	[InlineData(2, false, "CP")]
 	[InlineData(3, true, "CP")]
-	public void OnloadKeepsOneLayout(int count, bool hasCp2, string kept)
+	public void OnloadKeepsOneLayout(int count, bool hasCheckpoint2, string kept)
 	{
-		var sel = Layouts();
-		if (!hasCp2) sel.checkpoint2Instance = null;
+		var selector = Layouts();
+		if (!hasCheckpoint2)
+			selector.checkpoint2Instance = null;
 		Messenger<CheckpointTag, int>.Invoke("onload", count == 0 ? CheckpointTag.Start : CheckpointTag.Checkpoint, count);
 		EngineHost.Frame(0f);
 		Assert.Equal(kept, Names(EngineHost.SceneObjects.Where(g => g.activeSelf && g.name != "Selector")));
@@ -115,11 +147,11 @@ public class CheckpointsLevelsScreensTests : GameTest
 	[InlineData(false, "a b b c c")]   // no loop: stays on its last entry
 	public void SpawnerRunsItsGatesOnTheGameClock(bool loop, string expected)
 	{
-		var s = Spawner(Make("Root"), (3, false), (1, false));
-		s.initialDelay = 0.5f;
-		s.gateList[0].loopSpawnList = loop;
-		s.gateList[0].spawnList = new[] { ("a", 1f), ("b", 2f) }.Select(e => new Entry { prefab = EngineHost.NewPrefab(e.Item1), delayTilNextPrefab = e.Item2 }).ToList();
-		s.gateList[1].spawnList[0].prefab = EngineHost.NewPrefab("c");
+		var spawner = Spawner(Make("Root"), (3, false), (1, false));
+		spawner.initialDelay = 0.5f;
+		spawner.gateList[0].loopSpawnList = loop;
+		spawner.gateList[0].spawnList = new[] { ("a", 1f), ("b", 2f) }.Select(e => new SpawnerComponent.SpawnerDataEntry { prefab = EngineHost.NewPrefab(e.Item1), delayTilNextPrefab = e.Item2 }).ToList();
+		spawner.gateList[1].spawnList[0].prefab = EngineHost.NewPrefab("c");
 		EngineHost.Run(1.6f);
 		TimeManager.isPaused = true;
 		EngineHost.Run(5f);
@@ -132,9 +164,9 @@ public class CheckpointsLevelsScreensTests : GameTest
 	[Fact]
 	public void AdvanceGateActionSkipsToTheNextGate()
 	{
-		var s = Spawner(Make("Root"), (9, false), (9, false));
+		var spawner = Spawner(Make("Root"), (9, false), (9, false));
 		EngineHost.Run(1.1f);
-		new SYVEVOAdvanceGate { Owner = s.gameObject, spawnerObject = new(), delayForInitialSpawn = 0.25f }.OnEnter();
+		new SYVEVOAdvanceGate { Owner = spawner.gameObject, spawnerObject = new(), delayForInitialSpawn = 0.25f }.OnEnter();
 		EngineHost.Run(0.3f);
 		Assert.Equal("g0 g1", Spawned());
 	}
@@ -142,36 +174,62 @@ public class CheckpointsLevelsScreensTests : GameTest
 	[Fact]
 	public void SequencerPlaysTheGatesInTurn()
 	{
-		var (a, b) = (Make("A").AddComponent<Animation>(), Make("B").AddComponent<Animation>());
-		a.playAutomatically = b.playAutomatically = false;
-		foreach (var c in "xyz") (c == 'z' ? b : a).AddClip(new AnimationClip { length = 0.4f }, c.ToString());
-		var seq = Make("Seq").AddComponent<Seq>();
-		Seq.AnimationGate G(Animation m, int n, params string[] cs) => new() { animationComponent = m, playCount = n, animationList = cs.Select(c => new Seq.AnimDataEntry { animation = c }).ToList() };
-		seq.gateList = new List<Seq.AnimationGate> { G(a, 2, "x", "y"), G(b, 1, "z") };
+		var first = Make("A").AddComponent<Animation>();
+		var second = Make("B").AddComponent<Animation>();
+		first.playAutomatically = second.playAutomatically = false;
+		foreach (var letter in "xyz")
+			(letter == 'z' ? second : first).AddClip(new AnimationClip { length = 0.4f }, letter.ToString());
+		var sequencer = Make("Seq").AddComponent<AnimationGatedSequencer>();
+		AnimationGatedSequencer.AnimationGate Gate(Animation animation, int playCount, params string[] names) => new() { animationComponent = animation, playCount = playCount, animationList = names.Select(x => new AnimationGatedSequencer.AnimDataEntry { animation = x }).ToList() };
+		sequencer.gateList = new() { Gate(first, 2, "x", "y"), Gate(second, 1, "z") };
 		var seen = "";
 		for (int i = 0; i < 50; i++)
 		{
 			EngineHost.Frame(0.1f);
-			foreach (var (anim, c) in new[] { (a, "x"), (a, "y"), (b, "z") })
-				if (anim[c].normalizedTime > 0f && !seen.EndsWith(c)) seen += c;
+			foreach (var (animation, clip) in new[] { (first, "x"), (first, "y"), (second, "z") })
+				if (animation[clip].normalizedTime > 0f && !seen.EndsWith(clip))
+					seen += clip;
 		}
 		Assert.Equal("xyz", seen);
+	}
+
+	[Fact]
+	public void SequencerStopsTheLastEntryOnTheAnimationThatPlayedIt()
+	{
+		var fan = Make("Fan").AddComponent<Animation>();
+		var bell = Make("Bell").AddComponent<Animation>();
+		fan.playAutomatically = bell.playAutomatically = false;
+		fan.AddClip(new AnimationClip { length = 0.4f, wrapMode = WrapMode.Loop }, "spin");
+		bell.AddClip(new AnimationClip { length = 1f }, "ring");
+		var sequencer = Make("Seq").AddComponent<AnimationGatedSequencer>();
+		sequencer.gateList = new()
+		{
+			new() { animationComponent = fan, playCount = 1, animationList = new() { new() { animation = "spin", stopOnAdvance = true } } },
+			new() { animationComponent = bell, playCount = 1, animationList = new() { new() { animation = "ring" } } },
+		};
+		EngineHost.Run(1.5f);
+		Assert.True(fan.isPlaying);
+		EngineHost.Run(1f);
+		Assert.False(fan.isPlaying);
+		Assert.True(bell.isPlaying);
 	}
 
 	// L1, player, GameController: its setup turns on the easy or normal set
 	static DifficultyModeSetup Setup(int? stored)
 	{
 		Level("L1");
-		if (stored.HasValue) PlayerPrefs.SetInt("L1_diff", stored.Value);
+		if (stored.HasValue)
+			PlayerPrefs.SetInt("L1_diff", stored.Value);
 		Make("Player", "Player", typeof(PlayerControl)).GetComponent<PlayerControl>().enabled = false;
-		var gc = Off("GameController");
-		gc.tag = "GameController";
-		var setup = gc.AddComponent<DifficultyModeSetup>();
-		setup.entries = new[] { 5, 3, 1 }.Select((n, i) => new DifficultyModeSetup.DifficultyEntry { mode = (D)i, lives = n }).ToList();
-		(setup.easySpawners, setup.normalSpawners) = (Off("Easy"), Off("Normal"));
+		var gameController = Off("GameController");
+		gameController.tag = "GameController";
+		var setup = gameController.AddComponent<DifficultyModeSetup>();
+		setup.entries = new[] { 5, 3, 1 }.Select((n, i) => new DifficultyModeSetup.DifficultyEntry { mode = (DifficultyMode.DMode)i, lives = n }).ToList();
+		setup.easySpawners = Off("Easy");
+		setup.normalSpawners = Off("Normal");
 		setup.easySpawners.AddComponent<CheckpointMonitor>();
 		setup.normalSpawners.AddComponent<CheckpointMonitor>();
-		gc.SetActive(true);
+		gameController.SetActive(true);
 		return setup;
 	}
 
@@ -181,13 +239,14 @@ public class CheckpointsLevelsScreensTests : GameTest
 	[InlineData(2, "Normal", 1)]
 	public void SetupKeepsOneSpawnerSetAndSetsLives(int? stored, string kept, int lives)
 	{
-		var hp = new List<int>();
-		Messenger<int>.AddListener("playerdamaged", hp.Add);
+		var damaged = new List<int>();
+		Messenger<int>.AddListener("playerdamaged", damaged.Add);
 		var setup = Setup(stored);
 		EngineHost.Frame(0.1f);
-		Assert.Equal((kept, kept), (Names(EngineHost.SceneObjects.Where(g => g.name == "Easy" || g.name == "Normal")), setup.currentMonitor.name));
+		Assert.Equal(kept, Names(EngineHost.SceneObjects.Where(g => g.name == "Easy" || g.name == "Normal")));
+		Assert.Equal(kept, setup.currentMonitor.name);
 		Messenger.Invoke("Checkpointcleared");
-		Assert.Equal(new[] { lives, lives }, hp);
+		Assert.Equal(new[] { lives, lives }, damaged);
 	}
 
 	[Fact]
@@ -195,20 +254,31 @@ public class CheckpointsLevelsScreensTests : GameTest
 	{
 		Setup(1);
 		Save("L1Hard", 2);
-		var v = Off("Viewer").AddComponent<CheckpointViewer>();
-		(v.fillBar, v.checkpoints, v.barFillValues) = (Bar(), Marks(4), new List<float> { 0.1f, 0.3f, 0.6f, 0.9f, 1f });
-		(v.playerIcon, v.finishedBanner, v.gameOverBanner) = (Make("Icon"), Make("Fin"), Make("Over"));
-		v.gameObject.SetActive(true);
+		var viewer = Off("Viewer").AddComponent<CheckpointViewer>();
+		viewer.fillBar = Bar();
+		viewer.checkpoints = Marks(4);
+		viewer.barFillValues = new List<float> { 0.1f, 0.3f, 0.6f, 0.9f, 1f };
+		viewer.playerIcon = Make("Icon");
+		viewer.finishedBanner = Make("Fin");
+		viewer.gameOverBanner = Make("Over");
+		viewer.gameObject.SetActive(true);
 		var cycle = Off("Cycle").AddComponent<GameOverCycleDifficultyButton>();
-		(cycle.difficulties, cycle.buttonLabel) = (All(), Label());
+		cycle.difficulties = AllModes();
+		cycle.buttonLabel = Label();
 		cycle.gameObject.SetActive(true);
 		var cycled = Heard("GameOverDifficultyCycled");
 		EngineHost.Frame(0.1f);
-		Assert.Equal(("Normal", 0.1f), (cycle.buttonLabel.text, v.fillBar.fillAmount));
+		Assert.Equal("Normal", cycle.buttonLabel.text);
+		Assert.Equal(0.1f, viewer.fillBar.fillAmount);
 		Click(cycle.gameObject);
-		Assert.Equal(("Hard", 0.6f, "M0 M1 Icon Over"), (cycle.buttonLabel.text, v.fillBar.fillAmount, Names(EngineHost.SceneObjects.Where(g => g.activeSelf && "MIOF".Contains(g.name[0])))));
+		Assert.Equal("Hard", cycle.buttonLabel.text);
+		Assert.Equal(0.6f, viewer.fillBar.fillAmount);
+		Assert.Equal("M0 M1 Icon Over", Names(EngineHost.SceneObjects.Where(g => g.activeSelf && "MIOF".Contains(g.name[0]))));
 		Click(cycle.gameObject);
-		Assert.Equal(("Easy", 0.1f, false, 2), (cycle.buttonLabel.text, v.fillBar.fillAmount, v.playerIcon.activeSelf, cycled.Count));
+		Assert.Equal("Easy", cycle.buttonLabel.text);
+		Assert.Equal(0.1f, viewer.fillBar.fillAmount);
+		Assert.False(viewer.playerIcon.activeSelf);
+		Assert.Equal(2, cycled.Count);
 	}
 
 	[Theory]
@@ -221,21 +291,32 @@ public class CheckpointsLevelsScreensTests : GameTest
 		Save("L2Hard", 1);
 		Save("L3Easy", 2);
 		var cycle = Off("Cycle").AddComponent<LevelSelectCycleDifficultyButton>();
-		(cycle.difficulties, cycle.buttonLabel) = (All(), Label());
-		var v = cycle.gameObject.AddComponent<LevelSelectCheckpointViewer>();
-		(v.difficultyButton, v.fillBar, v.checkpoints, v.barFillValues, v.playerIcon) = (cycle, Bar(), Marks(3), new List<float> { 0.1f, 0.5f, 0.9f }, Make("Icon"));
+		cycle.difficulties = AllModes();
+		cycle.buttonLabel = Label();
+		var viewer = cycle.gameObject.AddComponent<LevelSelectCheckpointViewer>();
+		viewer.difficultyButton = cycle;
+		viewer.fillBar = Bar();
+		viewer.checkpoints = Marks(3);
+		viewer.barFillValues = new List<float> { 0.1f, 0.5f, 0.9f };
+		viewer.playerIcon = Make("Icon");
 		cycle.gameObject.SetActive(true);
 		EngineHost.Frame(0.1f);
-		Assert.Equal(("Normal", 0.1f), (cycle.buttonLabel.text, v.fillBar.fillAmount));
+		Assert.Equal("Normal", cycle.buttonLabel.text);
+		Assert.Equal(0.1f, viewer.fillBar.fillAmount);
 		Click(cycle.gameObject);
-		Assert.Equal(("Hard", 0.5f, 2), (cycle.buttonLabel.text, v.fillBar.fillAmount, PlayerPrefs.GetInt("lvlSelect_difficulty")));
+		Assert.Equal("Hard", cycle.buttonLabel.text);
+		Assert.Equal(0.5f, viewer.fillBar.fillAmount);
+		Assert.Equal(2, PlayerPrefs.GetInt("lvlSelect_difficulty"));
 		Click(cycle.gameObject);
 		UIState.Instance.LevelToLoad = "L3";
 		Messenger.Invoke("SelectedLevel_Changed");
-		Assert.Equal(("Easy", 0.9f, "M0 M1"), (cycle.buttonLabel.text, v.fillBar.fillAmount, Names(v.checkpoints.Where(m => m.activeSelf))));
+		Assert.Equal("Easy", cycle.buttonLabel.text);
+		Assert.Equal(0.9f, viewer.fillBar.fillAmount);
+		Assert.Equal("M0 M1", Names(viewer.checkpoints.Where(g => g.activeSelf)));
 		UIState.Instance.ClearLevelData = !clearsData;
 		Click(Make("Start", "Untagged", startButton));
-		Assert.Equal((0, clearsData), (PlayerPrefs.GetInt("L3_diff", -1), UIState.Instance.ClearLevelData));
+		Assert.Equal(0, PlayerPrefs.GetInt("L3_diff", -1));
+		Assert.Equal(clearsData, UIState.Instance.ClearLevelData);
 		EngineHost.Run(0.55f);
 		Assert.Equal("UI_AssumeThePosition", screens.screens.Single().name);
 	}
@@ -259,12 +340,14 @@ public class CheckpointsLevelsScreensTests : GameTest
 		screens.AddScreen("UI_GameOver");
 		LoadScreenLogic.LoadLevel("L2");
 		EngineHost.Frame(0f);
-		Assert.Equal((0, "LoadingPrefab"), (screens.screens.Count, screens.loadScreen.name));
+		Assert.Empty(screens.screens);
+		Assert.Equal("LoadingPrefab", screens.loadScreen.name);
 		EngineHost.Run(1.1f);
 		Assert.Empty(loads);
 		EngineHost.Run(1.3f);
 		Assert.Equal(new[] { scene, "L2" }, loads);
-		Assert.Equal(("L2", Vector3.one), (Application.loadedLevelName, door.localPosition));
+		Assert.Equal("L2", Application.loadedLevelName);
+		Assert.Equal(Vector3.one, door.localPosition);
 		EngineHost.Run(2f);
 		Assert.Equal("GoKit", Names(EngineHost.SceneObjects));
 	}
@@ -281,19 +364,24 @@ public class CheckpointsLevelsScreensTests : GameTest
 		Level("L1");
 		var screens = Screens();
 		screens.AddScreen("UI_Pause");
-		(UIState.Instance.LevelToLoad, TimeManager.isPaused) = ("Tut", true);
+		UIState.Instance.LevelToLoad = "Tut";
+		TimeManager.isPaused = true;
 		var cycle = Off("Cycle").AddComponent<GameOverCycleDifficultyButton>();
-		(cycle.difficulties, cycle.buttonLabel) = (new List<D> { D.Normal, D.Hard }, Label());
+		cycle.difficulties = new() { DifficultyMode.DMode.Normal, DifficultyMode.DMode.Hard };
+		cycle.buttonLabel = Label();
 		cycle.gameObject.SetActive(true);
 		Click(cycle.gameObject);
 		var button = Make("B", "Untagged", type);
-		var next = type.GetField("nextDifficulty");
-		next?.SetValue(button.GetComponent(type), cycle);
+		var nextDifficulty = type.GetField("nextDifficulty");
+		nextDifficulty?.SetValue(button.GetComponent(type), cycle);
 		Save("L1Normal", 1);
 		Save("L1Hard", 1);
 		Click(button);
 		EngineHost.Frame(0.1f);
-		Assert.Equal((target, next != null ? 2 : -1, checkpointsLeft, 0), (SceneLoader.TargetLevel, PlayerPrefs.GetInt("L1_diff", -1), Progress("L1", DifficultyMode.GetDifficulty()), screens.screens.Count));
+		Assert.Equal(target, SceneLoader.TargetLevel);
+		Assert.Equal(nextDifficulty != null ? 2 : -1, PlayerPrefs.GetInt("L1_diff", -1));
+		Assert.Equal(checkpointsLeft, Progress("L1", DifficultyMode.GetDifficulty()));
+		Assert.Empty(screens.screens);
 		Assert.Equal(type.Name.StartsWith("Pause"), !TimeManager.isPaused);
 	}
 
@@ -301,15 +389,16 @@ public class CheckpointsLevelsScreensTests : GameTest
 	public void ScreensOpenAfterDelayAndClose()
 	{
 		var screens = Screens();
-		var a = EngineHost.NewPrefab("UI_A");
-		a.AddComponent<BackButton>().owningScreen = a.AddComponent<GameScreen>();
-		var b = EngineHost.NewPrefab("UI_B");
-		b.AddComponent<GenericExitButton>().screen = b.AddComponent<GameScreen>();
+		var screenA = EngineHost.NewPrefab("UI_A");
+		screenA.AddComponent<BackButton>().owningScreen = screenA.AddComponent<GameScreen>();
+		var screenB = EngineHost.NewPrefab("UI_B");
+		screenB.AddComponent<GenericExitButton>().screen = screenB.AddComponent<GameScreen>();
 		var exits = "";
 		Messenger<GameScreen>.AddListener("exitingGameScreen", s => exits += s.name);
-		var go = Make("Go").AddComponent<GenericGoToScreenButton>();
-		(go.targetScreenName, go.delay) = ("UI_A", 0.5f);
-		Click(go.gameObject);
+		var goButton = Make("Go").AddComponent<GenericGoToScreenButton>();
+		goButton.targetScreenName = "UI_A";
+		goButton.delay = 0.5f;
+		Click(goButton.gameObject);
 		EngineHost.Run(0.45f);
 		Assert.Empty(screens.screens);
 		EngineHost.Run(0.1f);
@@ -317,13 +406,17 @@ public class CheckpointsLevelsScreensTests : GameTest
 		Input.SetKey(KeyCode.Escape, true);
 		EngineHost.Frame(0.1f);
 		Click(screens.AddScreen("UI_B"));
-		Assert.Equal(("UI_AUI_B", 0, false), (exits, screens.screens.Count, (bool)shown));
-		foreach (var n in "ABA") screens.AddScreen("UI_" + n);
+		Assert.Equal("UI_AUI_B", exits);
+		Assert.Empty(screens.screens);
+		Assert.False((bool)shown);
+		foreach (var letter in "ABA")
+			screens.AddScreen("UI_" + letter);
 		screens.PopScreen();
 		Assert.Equal("UI_A UI_B", Names(screens.screens));
 		var kept = screens.screens.ToList();
 		screens.RemoveAllScreens(true);
-		Assert.Equal((0, false), (screens.screens.Count, kept.Any(s => s.activeSelf)));
+		Assert.Empty(screens.screens);
+		Assert.DoesNotContain(kept, s => s.activeSelf);
 		Make("Url").AddComponent<GenericOpenURLButton>().url = "http://x";
 		Click(EngineHost.SceneObjects.Last());
 		Assert.Equal("http://x", Application.OpenedUrls.Single());

@@ -19,31 +19,31 @@ public class FlightAndLivesTests : GameTest
 		var display = new GameObject("30%");
 		display.transform.parent = target.transform;
 		display.SetActive(false);
-		var rt = target.AddComponent<RevivalTarget>();
-		rt.bullseyeRadius = bullseye;
-		rt.thirtyPercentDisplay = display;
+		var revivalTarget = target.AddComponent<RevivalTarget>();
+		revivalTarget.bullseyeRadius = bullseye;
+		revivalTarget.thirtyPercentDisplay = display;
 		EngineHost.RegisterPrefab("Target", target);
-		var pc = Make("Player", "Player", typeof(Animation), typeof(PlayerControl)).GetComponent<PlayerControl>();
-		pc.GetComponent<Animation>().AddClip(new AnimationClip { length = 0.5f }, "damage");
-		pc.GetComponent<Animation>().playAutomatically = false;
-		pc.totalLives = lives;
-		pc.playeDeathPrefab = EngineHost.NewPrefab("Death");
-		pc.smokePrefab = EngineHost.NewPrefab("Smoke");
-		pc.tiltTargetReticlePrefab = EngineHost.NewPrefab("Reticle");
-		pc.endGameTargetPrefab = target;
-		return pc;
+		var player = Make("Player", "Player", typeof(Animation), typeof(PlayerControl)).GetComponent<PlayerControl>();
+		player.GetComponent<Animation>().AddClip(new AnimationClip { length = 0.5f }, "damage");
+		player.GetComponent<Animation>().playAutomatically = false;
+		player.totalLives = lives;
+		player.playeDeathPrefab = EngineHost.NewPrefab("Death");
+		player.smokePrefab = EngineHost.NewPrefab("Smoke");
+		player.tiltTargetReticlePrefab = EngineHost.NewPrefab("Reticle");
+		player.endGameTargetPrefab = target;
+		return player;
 	}
 
-	static void Hit(PlayerControl pc)
+	static void Hit(PlayerControl player)
 	{
-		EngineHost.Touch(Make("Spike", "Untagged", typeof(KillPlayerCollider)), pc.gameObject);
+		EngineHost.Touch(Make("Spike", "Untagged", typeof(KillPlayerCollider)), player.gameObject);
 	}
 
 	static List<string> Heard(params string[] names)
 	{
 		var heard = new List<string>();
-		foreach (var n in names)
-			Messenger.AddListener(n, () => heard.Add(n));
+		foreach (var name in names)
+			Messenger.AddListener(name, () => heard.Add(name));
 		return heard;
 	}
 
@@ -52,9 +52,9 @@ public class FlightAndLivesTests : GameTest
 		return EngineHost.SceneObjects.FindLast(g => g.GetComponent<RevivalTarget>() != null)?.GetComponent<RevivalTarget>();
 	}
 
-	static float TurnZ(Transform t)
+	static float TurnZ(Transform transform)
 	{
-		return 2f * Mathf.Atan2(t.localRotation.z, t.localRotation.w) * Mathf.Rad2Deg;
+		return 2f * Mathf.Atan2(transform.localRotation.z, transform.localRotation.w) * Mathf.Rad2Deg;
 	}
 
 	static void Near(float expected, float actual)
@@ -68,106 +68,106 @@ public class FlightAndLivesTests : GameTest
 	[InlineData("custom", 0.5f, 1.2f, 0.9f)]
 	[InlineData("regular", 1f, 0f, 2.52f)]
 	[InlineData("sideways", 0.5f, 0f, 0f)]
-	public void TiltMovesCraftThroughCalibrationAndSensitivity(string pref, float sensitivity, float dx, float dy)
+	public void TiltMovesCraftThroughCalibrationAndSensitivity(string preference, float sensitivity, float expectedX, float expectedY)
 	{
-		PlayerPrefs.SetString("positionPreference", pref);
+		PlayerPrefs.SetString("positionPreference", preference);
 		PlayerPrefs.SetFloat("customX", -0.3f);
 		PlayerPrefs.SetFloat("customY", 0.4f);
 		PlayerPrefs.SetFloat("customZ", 1f);
 		TiltSensitivitySetting.SetTiltSetting(sensitivity);
-		var pc = Scene();
+		var player = Scene();
 		Input.acceleration = new Vector3(0f, 0f, -1f);
 
 		EngineHost.Frame(0.1f);
 
-		Near(dx, pc.transform.position.x);
-		Near(dy, pc.transform.position.y);
+		Near(expectedX, player.transform.position.x);
+		Near(expectedY, player.transform.position.y);
 	}
 
 	[Fact]
 	public void CraftTurnsOutsideDeadZoneStopsAtWallAndHoldsWhilePausedOrCountingDown()
 	{
-		var pc = Scene();
-		var t = pc.transform;
+		var player = Scene();
+		var transform = player.transform;
 		Input.acceleration = new Vector3(0f, 0.5f, 0f);
 		EngineHost.Frame(0.1f);
-		Near(1.38f, t.position.y);
-		Near(18f, TurnZ(t));
+		Near(1.38f, transform.position.y);
+		Near(18f, TurnZ(transform));
 
 		Input.acceleration = new Vector3(0.001f, 0f, 0f);
 		EngineHost.Frame(0.1f);
-		Assert.True(pc.isInDeadZone);
-		Near(18f, TurnZ(t));
+		Assert.True(player.isInDeadZone);
+		Near(18f, TurnZ(transform));
 
 		Input.acceleration = new Vector3(1f, 0f, 0f);
-		var before = t.position;
+		var before = transform.position;
 		TimeManager.isPaused = true;
 		EngineHost.Frame(0.1f);
 		TimeManager.isPaused = false;
-		pc.waitingOnCountDown = true;
+		player.waitingOnCountDown = true;
 		EngineHost.Frame(0.1f);
-		Assert.Equal(before, t.position);
+		Assert.Equal(before, transform.position);
 
-		pc.waitingOnCountDown = false;
+		player.waitingOnCountDown = false;
 		EngineHost.Run(2f);
-		Near(9f, t.position.x);
+		Near(9f, transform.position.x);
 	}
 
 	[Fact]
 	public void MagnetPullsCraftWithinItsRadiusUntilDisabled()
 	{
-		var pc = Scene();
+		var player = Scene();
 		var magnet = Make("Magnet", "Untagged", typeof(GauntletMagnet)).GetComponent<GauntletMagnet>();
 		magnet.transform.position = new Vector3(3f, 0f, 0f);
 		magnet.radius = 4f;
 		magnet.strength = 10f;
 
 		EngineHost.Frame(0.1f);
-		Near(0.125f, pc.transform.position.x);
-		Near(0f, TurnZ(pc.transform));
+		Near(0.125f, player.transform.position.x);
+		Near(0f, TurnZ(player.transform));
 
 		magnet.gameObject.SetActive(false);
 		EngineHost.Frame(0.1f);
-		Near(0.125f, pc.transform.position.x);
+		Near(0.125f, player.transform.position.x);
 
 		magnet.gameObject.SetActive(true);
 		EngineHost.Frame(0.1f);
-		Near(0.265625f, pc.transform.position.x);
+		Near(0.265625f, player.transform.position.x);
 
 		magnet.transform.position = new Vector3(5f, 0f, 0f);
 		EngineHost.Frame(0.1f);
-		Near(0.265625f, pc.transform.position.x);
+		Near(0.265625f, player.transform.position.x);
 	}
 
 	[Fact]
 	public void HitCostsOneLifeThenInvincibilityOnGameClockAndNoneInGodMode()
 	{
-		var pc = Scene(lives: 3);
-		pc.invincibleTime = 0.5f;
+		var player = Scene(lives: 3);
+		player.invincibleTime = 0.5f;
 		var lives = new List<int>();
 		Messenger<int>.AddListener("playerdamaged", lives.Add);
 		EngineHost.Frame(0.1f);
-		Assert.False(pc.GetComponent<Animation>().isPlaying);
+		Assert.False(player.GetComponent<Animation>().isPlaying);
 
-		Hit(pc);
-		Assert.Equal(2, pc.totalLives);
-		Assert.True(pc.GetComponent<Animation>().isPlaying);
+		Hit(player);
+		Assert.Equal(2, player.totalLives);
+		Assert.True(player.GetComponent<Animation>().isPlaying);
 		Assert.Contains("common/player/hit", Posted());
 		Assert.Equal(1f, Camera.main.GetComponent<CameraWhiteFlash>().flashAlpha);
 		Assert.Equal(0f, TimeManager.deltaTime);
 
-		Hit(pc);
+		Hit(player);
 		EngineHost.Run(1.3f);
-		Hit(pc);
-		Assert.Equal(2, pc.totalLives);
+		Hit(player);
+		Assert.Equal(2, player.totalLives);
 
 		EngineHost.Run(0.5f);
-		Hit(pc);
-		Assert.Equal(1, pc.totalLives);
+		Hit(player);
+		Assert.Equal(1, player.totalLives);
 
-		pc.godMode = true;
+		player.godMode = true;
 		EngineHost.Run(2f);
-		Hit(pc);
+		Hit(player);
 		Assert.Equal(new[] { 2, 1, 1 }, lives);
 	}
 
@@ -175,10 +175,10 @@ public class FlightAndLivesTests : GameTest
 	public void DifficultySetsLivesRefillsAtCheckpointAndHudShowsThem()
 	{
 		DifficultyMode.SetDifficulty(DifficultyMode.GetDifficultyKey(), DifficultyMode.DMode.Easy);
-		var pc = Scene(lives: 0);
-		var gc = GameObject.FindGameObjectWithTag("GameController");
-		gc.SetActive(false);
-		var setup = gc.AddComponent<DifficultyModeSetup>();
+		var player = Scene(lives: 0);
+		var controller = GameObject.FindGameObjectWithTag("GameController");
+		controller.SetActive(false);
+		var setup = controller.AddComponent<DifficultyModeSetup>();
 		setup.entries = new List<DifficultyModeSetup.DifficultyEntry> {
 			new DifficultyModeSetup.DifficultyEntry { mode = DifficultyMode.DMode.Easy, lives = 4 },
 			new DifficultyModeSetup.DifficultyEntry { mode = DifficultyMode.DMode.Normal, lives = 2 } };
@@ -186,102 +186,117 @@ public class FlightAndLivesTests : GameTest
 		setup.normalSpawners = new GameObject("Normal");
 		setup.easySpawners.SetActive(false);
 		setup.normalSpawners.SetActive(false);
-		var hud = new GameObject("HUD");
-		hud.SetActive(false);
-		var h = hud.AddComponent<GauntletLivesHUD>();
-		h.liveIcons = new List<GameObject>();
-		h.emptyIcons = new List<GameObject>();
+		var hudObject = new GameObject("HUD");
+		hudObject.SetActive(false);
+		var livesHud = hudObject.AddComponent<GauntletLivesHUD>();
+		livesHud.liveIcons = new List<GameObject>();
+		livesHud.emptyIcons = new List<GameObject>();
 		for (int i = 0; i < 5; i++)
 		{
 			var icon = Make("Life" + i, "Untagged", typeof(UISpriteColor));
 			new GameObject("Cube").transform.parent = icon.transform;
-			h.liveIcons.Add(icon);
-			h.emptyIcons.Add(new GameObject("Empty" + i));
+			livesHud.liveIcons.Add(icon);
+			livesHud.emptyIcons.Add(new GameObject("Empty" + i));
 		}
-		h.liveIcons.RemoveAt(4);
-		gc.SetActive(true);
-		hud.SetActive(true);
+		livesHud.liveIcons.RemoveAt(4);
+		controller.SetActive(true);
+		hudObject.SetActive(true);
 		var easy = setup.easySpawners;
 		var normal = setup.normalSpawners;
 
 		EngineHost.Frame(0.1f);
-		Assert.Equal(4, pc.totalLives);
+		Assert.Equal(4, player.totalLives);
 		Assert.True(easy.activeSelf);
 		Assert.True(normal == null);
-		Assert.True(h.liveIcons.TrueForAll(i => i.activeSelf));
-		Assert.Equal(4, h.emptyIcons.Count);
-		Assert.True(h.emptyIcons.TrueForAll(i => !i.activeSelf));
+		Assert.True(livesHud.liveIcons.TrueForAll(i => i.activeSelf));
+		Assert.Equal(4, livesHud.emptyIcons.Count);
+		Assert.True(livesHud.emptyIcons.TrueForAll(i => !i.activeSelf));
 
-		Hit(pc);
-		var lost = h.liveIcons[3];
+		Hit(player);
+		var lost = livesHud.liveIcons[3];
 		Assert.True(lost.activeSelf);
-		Assert.True(h.emptyIcons[3].activeSelf);
+		Assert.True(livesHud.emptyIcons[3].activeSelf);
 		EngineHost.Run(1f);
 		Near(0.85f, lost.transform.localScale.x);
 		Near(0f, lost.GetComponent<UISpriteColor>().UIColor.a);
 
 		Messenger.Invoke(CheckpointMonitor.MSG_CHECKPOINT_CLEARED);
-		Assert.Equal(4, pc.totalLives);
+		Assert.Equal(4, player.totalLives);
 		Assert.Equal(Vector3.one, lost.transform.localScale);
-		Assert.False(h.emptyIcons[3].activeSelf);
+		Assert.False(livesHud.emptyIcons[3].activeSelf);
 	}
 
 	[Fact]
 	public void LastLifeCrashesOntoTargetAndBullseyeRevivesWithShorterCrashEachTime()
 	{
-		var pc = Scene(lives: 1);
-		pc.invincibleTime = 0.1f;
+		var player = Scene(lives: 1);
+		player.invincibleTime = 0.1f;
 		var mace = Make("Mace", "Untagged", typeof(MaceWeapon));
 		var rock = Make("Rock", "Untagged", typeof(BrimstoneRoller));
-		var flow = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameFlowControl>();
+		var controller = GameObject.FindGameObjectWithTag("GameController");
+		var flow = controller.GetComponent<GameFlowControl>();
+		controller.SetActive(false);
+		var setup = controller.AddComponent<DifficultyModeSetup>();
+		setup.entries = new List<DifficultyModeSetup.DifficultyEntry> {
+			new DifficultyModeSetup.DifficultyEntry { mode = DifficultyMode.DMode.Normal, lives = 1 } };
+		setup.normalSpawners = new GameObject("Normal");
+		var livesHud = new GameObject("HUD").AddComponent<GauntletLivesHUD>();
+		var icon = Make("Life", "Untagged", typeof(UISpriteColor));
+		new GameObject("Cube").transform.parent = icon.transform;
+		livesHud.liveIcons = new List<GameObject> { icon };
+		livesHud.emptyIcons = new List<GameObject> { new GameObject("Empty") };
+		controller.SetActive(true);
 		var heard = Heard("PlayerCrashedAndBurned", "PlayerRevived", "PlayerDied");
 		EngineHost.Frame(0.1f);
 
-		Hit(pc);
-		Assert.Equal(PlayerState.Crashing, pc.playerState);
+		Hit(player);
+		Assert.Equal(PlayerState.Crashing, player.playerState);
 		Assert.True(flow.playerCrashed);
 		var target = LastTarget().transform.position;
 		Assert.InRange(target.x, -10f, 10f);
 		Assert.InRange(target.y, -6f, 6f);
-		Assert.Equal(1, pc.transform.childCount);
+		Assert.Equal(1, player.transform.childCount);
 		EngineHost.Frame(0.1f);
-		Assert.True(mace == null && rock == null);
+		Assert.True(mace == null);
+		Assert.True(rock == null);
 
 		EngineHost.Run(2.2f);
-		Assert.Equal(PlayerState.Invincible, pc.playerState);
+		Assert.Equal(PlayerState.Invincible, player.playerState);
 		Assert.Contains("common/player/hit_bullseye_revive", Posted());
 		Assert.False(flow.playerCrashed);
-		Assert.Equal(0, pc.transform.childCount);
+		Assert.Equal(0, player.transform.childCount);
+		Assert.Equal(0, player.totalLives);
 
 		EngineHost.Run(2.7f);
-		Hit(pc);
+		Hit(player);
+		Assert.False(icon.activeSelf);
 		Assert.True(LastTarget().thirtyPercentDisplay.activeSelf);
-		Assert.Equal(1f, pc.crashTimeLeft);
+		Assert.Equal(1f, player.crashTimeLeft);
 		EngineHost.Run(2.2f);
 		EngineHost.Run(2.7f);
-		Hit(pc);
-		Assert.Equal(0.5f, pc.crashTimeLeft);
+		Hit(player);
+		Assert.Equal(0.5f, player.crashTimeLeft);
 		Assert.Equal(new[] { "PlayerCrashedAndBurned", "PlayerRevived", "PlayerCrashedAndBurned", "PlayerRevived", "PlayerCrashedAndBurned" }, heard);
 	}
 
 	[Fact]
 	public void CrashBouncesOffWallsAndOutsideBullseyeKillsCraftAndEndsGame()
 	{
-		var pc = Scene(lives: 1, bullseye: 0f);
-		pc.crashHitEventName = "crash/wall";
+		var player = Scene(lives: 1, bullseye: 0f);
+		player.crashHitEventName = "crash/wall";
 		var heard = Heard("GameHasEnded", "PlayerDied");
 		Input.acceleration = new Vector3(1f, 0f, 0f);
 		EngineHost.Run(0.5f);
 		Input.acceleration = Vector3.zero;
-		Hit(pc);
+		Hit(player);
 		EngineHost.Run(2.2f);
 
-		Assert.False(pc.gameObject.activeSelf);
+		Assert.False(player.gameObject.activeSelf);
 		Assert.Contains("crash/wall", Posted());
-		Assert.InRange(pc.transform.position.x, 0f, 8f);
+		Assert.InRange(player.transform.position.x, 0f, 8f);
 		Assert.Contains("common/player/hit_target_bonus", Posted());
 		var death = EngineHost.SceneObjects.Find(g => g.name == "Death(Clone)");
-		Assert.Equal(pc.transform.position, death.transform.position);
+		Assert.Equal(player.transform.position, death.transform.position);
 		Assert.Equal(new[] { "GameHasEnded", "PlayerDied" }, heard);
 	}
 
@@ -290,22 +305,22 @@ public class FlightAndLivesTests : GameTest
 	[InlineData(false, false, 0.3f)]
 	public void WithBossAliveOrRevivalOffCraftDiesAfterItsCrashTime(bool boss, bool revival, float seconds)
 	{
-		var pc = Scene(lives: 1);
-		pc.revivalEnabled = revival;
+		var player = Scene(lives: 1);
+		player.revivalEnabled = revival;
 		if (boss)
 			Make("Boss", "Untagged", typeof(BossSpawnHandler));
 		var heard = Heard("PlayerDied");
 		EngineHost.Frame(0.1f);
-		Hit(pc);
+		Hit(player);
 		Assert.Null(LastTarget());
 		TimeManager.isPaused = true;
 		EngineHost.Run(2f);
 		TimeManager.isPaused = false;
 
 		EngineHost.Run(seconds - 0.1f);
-		Assert.True(pc.gameObject.activeSelf);
+		Assert.True(player.gameObject.activeSelf);
 		EngineHost.Run(0.2f);
-		Assert.False(pc.gameObject.activeSelf);
+		Assert.False(player.gameObject.activeSelf);
 		Assert.Equal(new[] { "PlayerDied" }, heard);
 	}
 
@@ -314,19 +329,19 @@ public class FlightAndLivesTests : GameTest
 	{
 		GameCenterBinding.authenticateLocalPlayer();
 		DifficultyMode.SetDifficulty(DifficultyMode.GetDifficultyKey(), DifficultyMode.DMode.Hard);
-		var pc = Scene();
+		var player = Scene();
 		var screens = Make("UI Root", "Untagged", typeof(ScreenManager)).GetComponent<ScreenManager>();
 		Make("ScoreKeeper", "scoreKeeper", typeof(ScoreData));
-		var line = Make("Finish", "Untagged", typeof(FinishLine));
-		var finals = new List<int>();
-		Messenger<int>.AddListener("scoredata_finalscore", finals.Add);
+		var finishLine = Make("Finish", "Untagged", typeof(FinishLine));
+		var finalScores = new List<int>();
+		Messenger<int>.AddListener("scoredata_finalscore", finalScores.Add);
 		var heard = Heard("GameHasEnded", "PlayerDied");
 		EngineHost.Frame(0.1f);
 		Messenger<int>.Invoke("scoredata_addToScore", 7);
 
-		EngineHost.Touch(line, pc.gameObject);
-		Assert.False(pc.gameObject.activeSelf);
-		Assert.Equal(new[] { 7 }, finals);
+		EngineHost.Touch(finishLine, player.gameObject);
+		Assert.False(player.gameObject.activeSelf);
+		Assert.Equal(new[] { 7 }, finalScores);
 		Assert.Equal(new[] { "GameHasEnded", "PlayerDied" }, heard);
 		var score = Assert.Single(GameCenterBinding.Scores);
 		Assert.Equal(SocialGamingManager.LEADERBOARD_HARD_LOCKDOWN, score.category);
@@ -336,7 +351,7 @@ public class FlightAndLivesTests : GameTest
 
 		GameObject.FindGameObjectWithTag("GameController").GetComponent<GameFlowControl>().EndGame();
 		Assert.Single(GameCenterBinding.Scores);
-		Assert.Single(finals);
+		Assert.Single(finalScores);
 	}
 
 	[Fact]
@@ -345,23 +360,23 @@ public class FlightAndLivesTests : GameTest
 		var mover = Make("Mover", "Untagged", typeof(CapMovementMotor));
 		mover.GetComponent<CapMovementController>().direction = new Vector3(1f, 2f, 0f);
 		mover.GetComponent<CapMovementMotor>().speed = 2f;
-		var t = mover.transform;
+		var transform = mover.transform;
 		EngineHost.Frame(0.5f);
-		Assert.Equal(new Vector3(1f, 2f, 0f), t.position);
+		Assert.Equal(new Vector3(1f, 2f, 0f), transform.position);
 
 		FreezeFrameScript.FreezeGame(1f);
 		EngineHost.Run(0.9f, 0.1f);
-		Near(1f, t.position.x);
+		Near(1f, transform.position.x);
 		EngineHost.Frame(0.2f);
-		Near(1.4f, t.position.x);
+		Near(1.4f, transform.position.x);
 
 		FreezeFrameScript.FreezeGame(2f);
 		FreezeFrameScript.FreezeGame(0.5f);
 		EngineHost.Run(1f, 0.1f);
-		Near(1.4f, t.position.x);
+		Near(1.4f, transform.position.x);
 		Freezer.ClearFreezeStack();
 		EngineHost.Frame(0.1f);
-		Near(1.6f, t.position.x);
+		Near(1.6f, transform.position.x);
 	}
 
 	[Fact]

@@ -7,18 +7,19 @@ using Xunit;
 /// <summary>Main menu and level select, level buttons, calibration and sensitivity, help.</summary>
 public class MenusCalibrationHelpTests : GameTest
 {
-	static readonly Color Dim = new Color(0.3f, 0.3f, 0.3f, 1f), Lit = new Color(1f, 0.9f, 0.2f, 1f);
-	const string Tilt = "tiltSensitivity";
+	static readonly Color Dim = new Color(0.3f, 0.3f, 0.3f, 1f);
+	static readonly Color Lit = new Color(1f, 0.9f, 0.2f, 1f);
+	const string TiltSensitivity = "tiltSensitivity";
 
 	static GameObject Child(string name, GameObject parent, params Type[] components)
 	{
-		var go = Make(name, "Untagged", components);
-		go.transform.parent = parent.transform;
-		return go;
+		var child = Make(name, "Untagged", components);
+		child.transform.parent = parent.transform;
+		return child;
 	}
 
 	/// <summary>A level item; its art (first child) is small until centred.</summary>
-	static GameObject Item(string level, Component scroll)
+	static GameObject LevelItem(string level, Component scroll)
 	{
 		var item = Child(level, scroll.gameObject, typeof(LevelSelectTag));
 		item.GetComponent<LevelSelectTag>().levelName = level;
@@ -32,7 +33,9 @@ public class MenusCalibrationHelpTests : GameTest
 		var jewel = Child(item + "Jewel", Child(item, menu.gameObject, itemComponents), typeof(JewelDimmer), typeof(JewelFocuser));
 		var dimmer = jewel.GetComponent<JewelDimmer>();
 		dimmer.targetItem = jewel.transform.parent.gameObject;
-		(dimmer.startDimmed, dimmer.dimTint, dimmer.undimTint) = (dimmed, Dim, Lit);
+		dimmer.startDimmed = dimmed;
+		dimmer.dimTint = Dim;
+		dimmer.undimTint = Lit;
 		jewel.GetComponent<JewelFocuser>().childManager = menu;
 		return dimmer;
 	}
@@ -49,17 +52,24 @@ public class MenusCalibrationHelpTests : GameTest
 		for (int i = 0; i < 10; i++)
 		{
 			Child("Award" + i, awards, typeof(AwardDataComponent)).GetComponent<AwardDataComponent>().awardID = i;
-			if (i < unlocked) PlayerPrefs.SetInt("award" + i, 1);
+			if (i < unlocked)
+				PlayerPrefs.SetInt("award" + i, 1);
 		}
 		var scroll = Make("Levels").AddComponent<UICenterOnChild>();
-		GameObject lockdown = Item("Lockdown", scroll), boss = Item("DotBotFortress", scroll);
-		GameObject play = Make("Play"), padlock = Make("Lock"), bossOnly = Make("Boss");
+		var lockdown = LevelItem("Lockdown", scroll);
+		var boss = LevelItem("DotBotFortress", scroll);
+		var play = Make("Play");
+		var padlock = Make("Lock");
+		var bossOnly = Make("Boss");
 		var select = Make("LevelSelect").AddComponent<LevelSelectListener>();
 		select.center = scroll;
-		(select.unlockedTargets, select.lockedTargets, select.permaLocked) = (new() { play }, new() { padlock }, new() { bossOnly });
+		select.unlockedTargets = new() { play };
+		select.lockedTargets = new() { padlock };
+		select.permaLocked = new() { bossOnly };
 		select.unlockLabel = Make("Label").AddComponent<UILabel>();
 		var arrow = Make("BossArrow").AddComponent<CenterLevelSelectOnClick>();
-		(arrow.centerComponent, arrow.target) = (scroll, boss.transform);
+		arrow.centerComponent = scroll;
+		arrow.target = boss.transform;
 		var seen = new List<string>();
 		Messenger.AddListener("SelectedLevel_Changed", () => seen.Add(UIState.Instance.LevelToLoad));
 
@@ -70,11 +80,13 @@ public class MenusCalibrationHelpTests : GameTest
 		EngineHost.Frame(0.1f);
 		Assert.Equal(new[] { "DotBotFortress" }, seen);
 		Assert.Equal(label, select.unlockLabel.text);
-		Assert.Equal((locked, !locked), (padlock.activeSelf, play.activeSelf));
+		Assert.Equal(locked, padlock.activeSelf);
+		Assert.Equal(!locked, play.activeSelf);
 		scroll.CenterTo(lockdown.transform);
 		EngineHost.Frame(0.1f);
 		Assert.Equal(new[] { "DotBotFortress", "Lockdown" }, seen);
-		Assert.Equal((false, true), (padlock.activeSelf, play.activeSelf));
+		Assert.False(padlock.activeSelf);
+		Assert.True(play.activeSelf);
 	}
 
 	[Fact]
@@ -82,17 +94,19 @@ public class MenusCalibrationHelpTests : GameTest
 	{
 		var scroll = Make("Levels").AddComponent<UICenterOnChild>();
 		scroll.gameObject.AddComponent<CenterScalingListener>().center = scroll;
-		GameObject a = Item("A", scroll), b = Item("B", scroll);
+		var itemA = LevelItem("A", scroll);
+		var itemB = LevelItem("B", scroll);
 		var dot = Make("DotB", "Untagged", typeof(UISprite), typeof(PageSelector)).GetComponent<PageSelector>();
-		(dot.centerManager, dot.targetPage) = (scroll, b);
+		dot.centerManager = scroll;
+		dot.targetPage = itemB;
 		EngineHost.Frame(0.1f);
-		scroll.CenterTo(a.transform);
+		scroll.CenterTo(itemA.transform);
 		EngineHost.Run(0.5f);
 		Assert.Equal(0f, dot.GetComponent<UISprite>().color.a);
-		scroll.CenterTo(b.transform);
+		scroll.CenterTo(itemB.transform);
 		EngineHost.Run(0.5f);
-		Assert.Equal(0.85f, a.transform.GetChild(0).localScale.x, 3);
-		Assert.Equal(1f, b.transform.GetChild(0).localScale.x, 3);
+		Assert.Equal(0.85f, itemA.transform.GetChild(0).localScale.x, 3);
+		Assert.Equal(1f, itemB.transform.GetChild(0).localScale.x, 3);
 		Assert.Equal(Color.white, dot.GetComponent<UISprite>().color);
 	}
 
@@ -100,11 +114,13 @@ public class MenusCalibrationHelpTests : GameTest
 	public void Jewels_LightForTheActiveItem_TappingADimOneCentresItsItem()
 	{
 		var menu = Make("Menu").AddComponent<UICenterOnChild>();
-		JewelDimmer classic = Jewel("Classic", menu, false), codeRed = Jewel("CodeRed", menu, true);
+		var classic = Jewel("Classic", menu, false);
+		var codeRed = Jewel("CodeRed", menu, true);
 		EngineHost.Frame(0.1f);
 		Assert.Equal(Dim, Tint(codeRed));
 		Messenger<GameObject>.Invoke("OnMainMenuChanged", codeRed.targetItem);
-		Assert.Equal((Dim, Lit), (Tint(classic), Tint(codeRed)));
+		Assert.Equal(Dim, Tint(classic));
+		Assert.Equal(Lit, Tint(codeRed));
 		codeRed.gameObject.SendMessage("OnClick");
 		Assert.Null(menu.centeredObject);
 		classic.gameObject.SendMessage("OnClick");
@@ -122,8 +138,10 @@ public class MenusCalibrationHelpTests : GameTest
 			linker.SetupEvents();
 			return linker.gameObject;
 		}
-		GameObject lockdownItem = Linked(GameType.Lockdown), minesItem = Linked(GameType.PointoniumMines);
-		GameObject lockdownBG = Make("LockdownBG", "Untagged", typeof(BGFadeListener)), minesBG = Make("MinesBG", "Untagged", typeof(BGFadeListener));
+		var lockdownItem = Linked(GameType.Lockdown);
+		var minesItem = Linked(GameType.PointoniumMines);
+		var lockdownBG = Make("LockdownBG", "Untagged", typeof(BGFadeListener));
+		var minesBG = Make("MinesBG", "Untagged", typeof(BGFadeListener));
 		var art = Child("Art", lockdownBG, typeof(tk2dSprite)).GetComponent<tk2dSprite>();
 		art.color = Lit;
 		Make("BGs").AddComponent<BGFader>().entries = new[]
@@ -133,43 +151,51 @@ public class MenusCalibrationHelpTests : GameTest
 		};
 		Messenger<GameObject>.Invoke("OnMainMenuChanged", minesItem);
 		EngineHost.Run(0.6f);
-		Assert.Equal((false, true), (lockdownBG.activeSelf, minesBG.activeSelf));
+		Assert.False(lockdownBG.activeSelf);
+		Assert.True(minesBG.activeSelf);
 		Assert.Equal(new Color(1f, 0.9f, 0.2f, 0f), art.color);
 		Messenger<GameObject>.Invoke("OnMainMenuChanged", lockdownItem);
 		EngineHost.Run(0.6f);
-		Assert.Equal((true, false), (lockdownBG.activeSelf, minesBG.activeSelf));
+		Assert.True(lockdownBG.activeSelf);
+		Assert.False(minesBG.activeSelf);
 		Assert.Equal(Lit, art.color);
 	}
 
 	[Fact]
 	public void MenuTransitionIn_HidesItsButtonAndTogglesTheLevelSelectAgain()
 	{
-		GameObject levelSelect = Make("LevelSelect"), button = Make("Button");
+		var levelSelect = Make("LevelSelect");
+		var button = Make("Button");
 		var toggler = Make("Toggler").AddComponent<GameObjectToggler>();
 		toggler.objectsToEnable = new[] { levelSelect };
 		levelSelect.SetActive(false);
 		var fix = Make("MainMenu").AddComponent<MainMenuUIFix>();
-		(fix.lvlSelectToggler, fix.button) = (toggler.gameObject, button);
+		fix.lvlSelectToggler = toggler.gameObject;
+		fix.button = button;
 		fix.gameObject.SendMessage("TransitionIn");
-		Assert.Equal((false, true), (button.activeSelf, levelSelect.activeSelf));
+		Assert.False(button.activeSelf);
+		Assert.True(levelSelect.activeSelf);
 	}
 
 	[Fact]
 	public void HighlightToggle_PopsTheSawInAndOutWhilePaused()
 	{
 		Time.timeScale = 0f;
-		GameObject saw = Make("Saw"), on = Make("OnLabel");
+		var saw = Make("Saw");
+		var onLabel = Make("OnLabel");
 		var toggle = Make("Toggle").AddComponent<HightlightObjectToggle>();
-		(toggle.buzzSaw, toggle.onLabel) = (saw, on);
+		toggle.buzzSaw = saw;
+		toggle.onLabel = onLabel;
 		toggle.gameObject.SendMessage("OnActivate", false);
-		Assert.Equal((Vector3.one, true), (saw.transform.localScale, on.activeSelf));
+		Assert.Equal(Vector3.one, saw.transform.localScale);
+		Assert.True(onLabel.activeSelf);
 		toggle.gameObject.SendMessage("OnActivate", true);
 		EngineHost.Run(0.5f);
 		Assert.Equal(1f, saw.transform.localScale.x, 3);
 		toggle.gameObject.SendMessage("OnActivate", false);
 		EngineHost.Run(0.5f);
 		Assert.Equal(0.01f, saw.transform.localScale.x, 3);
-		Assert.False(on.activeSelf);
+		Assert.False(onLabel.activeSelf);
 	}
 
 	[Fact]
@@ -197,7 +223,8 @@ public class MenusCalibrationHelpTests : GameTest
 		PlayerPrefs.SetInt("tutcomplete", tutorialDone ? 1 : 0);
 		PlayerPrefs.SetInt(Preferences.CLASSIC_OLDSCHOOL, oldSchool ? 1 : 0);
 		PlayerPrefs.SetInt(Preferences.CODERED_OLDSCHOOL, oldSchool ? 1 : 0);
-		if (bought > 0) Unibiller.SetPurchaseCountForTest(DLCConstants.DLC_BRIMSTONE, bought);
+		if (bought > 0)
+			Unibiller.SetPurchaseCountForTest(DLCConstants.DLC_BRIMSTONE, bought);
 		Make("Button", "Untagged", button).SendMessage("OnClick");
 		EngineHost.Run(0.6f);
 		Assert.Equal(level ?? "", UIState.Instance.LevelToLoad);
@@ -271,17 +298,17 @@ public class MenusCalibrationHelpTests : GameTest
 	{
 		CalibrationScreen();
 		Input.acceleration = new Vector3(0.1f, -0.5f, -0.8f);
-		PlayerPrefs.SetFloat(Tilt, 0f);
+		PlayerPrefs.SetFloat(TiltSensitivity, 0f);
 		EngineHost.Run(1.2f);
 		var player = CalibrationPlayer().transform;
-		Vector3 a = player.position;
+		var before = player.position;
 		EngineHost.Run(0.5f);
-		Vector3 slow = player.position - a;
-		PlayerPrefs.SetFloat(Tilt, 1f);
-		a = player.position;
+		var slow = player.position - before;
+		PlayerPrefs.SetFloat(TiltSensitivity, 1f);
+		before = player.position;
 		EngineHost.Run(0.5f);
 		Assert.True(slow.magnitude > 0.1f);
-		Assert.Equal(2f * slow.magnitude, (player.position - a).magnitude, 3);
+		Assert.Equal(2f * slow.magnitude, (player.position - before).magnitude, 3);
 	}
 
 	[Fact]
@@ -289,26 +316,27 @@ public class MenusCalibrationHelpTests : GameTest
 	{
 		var manager = Make("UIRoot").AddComponent<ScreenManager>();
 		var screen = manager.AddScreen("UI_Sensitivity");
-		PlayerPrefs.SetFloat(Tilt, 0.2f);
+		PlayerPrefs.SetFloat(TiltSensitivity, 0.2f);
 		var slider = Child("Slider", screen, typeof(UISlider), typeof(SensitivitySetter)).GetComponent<UISlider>();
-		GameObject def = Child("Default", screen), set = Child("Set", screen);
-		def.AddComponent<UseDefaultSensitivityButton>().slider = slider;
+		var defaultButton = Child("Default", screen);
+		var set = Child("Set", screen);
+		defaultButton.AddComponent<UseDefaultSensitivityButton>().slider = slider;
 		set.AddComponent<SetSensitivityButton>().slider = slider;
 		EngineHost.Frame(0.1f);
 		Assert.Equal(0.2f, slider.sliderValue);
-		def.SendMessage("OnClick");
+		defaultButton.SendMessage("OnClick");
 		Assert.Equal(0.5f, slider.sliderValue);
-		Assert.Equal(0.2f, PlayerPrefs.GetFloat(Tilt));
+		Assert.Equal(0.2f, PlayerPrefs.GetFloat(TiltSensitivity));
 		set.SendMessage("OnClick");
 		EngineHost.Frame(0.1f);
-		Assert.Equal(0.5f, PlayerPrefs.GetFloat(Tilt));
+		Assert.Equal(0.5f, PlayerPrefs.GetFloat(TiltSensitivity));
 		Assert.Empty(manager.screens);
 	}
 
 	[Fact]
 	public void SensitivityToggle_CyclesSlowNormalHyperAndLabelsIt()
 	{
-		PlayerPrefs.SetFloat(Tilt, 0.6f);
+		PlayerPrefs.SetFloat(TiltSensitivity, 0.6f);
 		var toggle = Make("Toggle").AddComponent<CalibrationToggleButton>();
 		toggle.buttonLabel = Make("Label").AddComponent<UILabel>();
 		EngineHost.Frame(0.1f);
@@ -316,7 +344,7 @@ public class MenusCalibrationHelpTests : GameTest
 		for (int i = 0; i < 3; i++)
 		{
 			toggle.gameObject.SendMessage("OnClick");
-			seen.Add(toggle.buttonLabel.text + " " + PlayerPrefs.GetFloat(Tilt));
+			seen.Add(toggle.buttonLabel.text + " " + PlayerPrefs.GetFloat(TiltSensitivity));
 		}
 		Assert.Equal(new[] { "Normal", "Hyper 1", "Slow 0", "Normal 0.5" }, seen);
 	}
@@ -339,7 +367,8 @@ public class MenusCalibrationHelpTests : GameTest
 	{
 		Time.timeScale = 0f;
 		var view = Make("HelpView").AddComponent<UICenterOnChild>();
-		GameObject page0 = Child("Page0", view.gameObject), page1 = Child("Page1", view.gameObject);
+		var page0 = Child("Page0", view.gameObject);
+		var page1 = Child("Page1", view.gameObject);
 		view.gameObject.AddComponent<HelpMenuIntro>().targetPage = page1;
 		EngineHost.Run(0.3f);
 		Assert.Null(view.centeredObject);

@@ -35,13 +35,20 @@ public class ScoreAndLeaderboardTests : GameTest
 		return heard;
 	}
 
-	static string ConsoleOf(Action act)
+	static string ConsoleOf(Action action)
 	{
-		var old = Console.Out;
-		var w = new StringWriter();
-		Console.SetOut(w);
-		try { act(); } finally { Console.SetOut(old); }
-		return w.ToString();
+		var previousOut = Console.Out;
+		var writer = new StringWriter();
+		Console.SetOut(writer);
+		try
+		{
+			action();
+		}
+		finally
+		{
+			Console.SetOut(previousOut);
+		}
+		return writer.ToString();
 	}
 
 	static void SignIn(string id = "G:Me", string alias = "Me")
@@ -202,7 +209,11 @@ public class ScoreAndLeaderboardTests : GameTest
 		data.scoreLabel = Label("Final");
 		data.model = screen.AddComponent<LeaderboardModel>();
 		var button = Make("Board", "Untagged", typeof(GameOverLeaderboardButton));
-		string log = ConsoleOf(() => { screen.SetActive(true); button.SendMessage("OnClick"); });
+		string log = ConsoleOf(() =>
+		{
+			screen.SetActive(true);
+			button.SendMessage("OnClick");
+		});
 
 		Assert.Equal("2,500", data.scoreLabel.text);
 		Assert.Equal(GameType.LevelFour, data.model.gameTypeLeaderboard);
@@ -237,8 +248,8 @@ public class ScoreAndLeaderboardTests : GameTest
 
 	static void Board(string board, params (string id, long value, bool friend)[] scores)
 	{
-		foreach (var s in scores)
-			GameCenterBinding.AddScoreForTest(board, s.id, s.id, s.value, s.friend);
+		foreach (var score in scores)
+			GameCenterBinding.AddScoreForTest(board, score.id, score.id, score.value, score.friend);
 	}
 
 	[Fact]
@@ -254,7 +265,11 @@ public class ScoreAndLeaderboardTests : GameTest
 		var rows = new List<ScoreEntry>();
 		var retriever = new ScoreRetriever(EasyLockdown, null);
 		int loads = 0;
-		retriever.scoresLoaded += r => { rows = new List<ScoreEntry>(r); loads++; };
+		retriever.scoresLoaded += r =>
+		{
+			rows = new List<ScoreEntry>(r);
+			loads++;
+		};
 		retriever.LoadScores();
 		new ScoreRetriever("com.telnetor.gr.jungle.easy", null).LoadScores();
 
@@ -305,7 +320,12 @@ public class ScoreAndLeaderboardTests : GameTest
 		view.label = Label("BestLabel");
 		var seen = new List<string>();
 
-		for (int i = 0; i < 20; i++) { EngineHost.Frame(0.05f); if (seen.LastOrDefault() != view.label.text) seen.Add(view.label.text); }
+		for (int i = 0; i < 20; i++)
+		{
+			EngineHost.Frame(0.05f);
+			if (seen.LastOrDefault() != view.label.text)
+				seen.Add(view.label.text);
+		}
 		cycle.SendMessage("OnClick");
 		EngineHost.Run(1f, 0.05f);
 
