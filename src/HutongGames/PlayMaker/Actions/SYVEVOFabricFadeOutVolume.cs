@@ -53,7 +53,6 @@ namespace HutongGames.PlayMaker.Actions{
             {
                 _timeLeft = fadeTime.Value;
             }
-
 		}
 		
 		public override void OnUpdate()
