@@ -146,9 +146,14 @@ public class AnimationGatedSequencer : MonoBehaviour
         // the current gate has its checkpoint flag active; so we advance to the next away from it
         if (gateList[currentGateIndex].checkpointGate)
         {
-            // This can step past the last gate when the last gate is a checkpoint gate, and the
-            // stored animation index is kept for the new gate.
             currentGateIndex++;
+            // past the last gate, stay on the final one
+            if (currentGateIndex >= gateList.Count)
+            {
+                currentGateIndex = gateList.Count - 1;
+            }
+            // start at the beginning of the gate
+            currentIndex = 0;
         }
     }
 

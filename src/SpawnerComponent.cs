@@ -193,6 +193,11 @@ public class SpawnerComponent : MonoBehaviour {
         if (gateList[currentGateIndex].checkpointGate)
         {
             currentGateIndex++;
+            if (currentGateIndex >= gateList.Count)
+            {
+                //no more gates. we'll stay here
+                currentGateIndex = gateList.Count - 1;
+            }
             currentIndex = 0;
             spawnCounter = 0;
         }

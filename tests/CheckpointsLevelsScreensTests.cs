@@ -132,9 +132,10 @@ public class CheckpointsLevelsScreensTests : GameTest
 	[InlineData(0.5f, "g0 g1 g2 g2")]   // before the checkpoint gate: from the start
 	[InlineData(1.5f, "g2 g2 g2 g3")]   // on the checkpoint gate: the next gate
 	[InlineData(4.5f, "g2 g2 g2 g3")]   // 2 spawns into a later gate: back to its start
+	[InlineData(6.5f, "g3 g3 g3 g3")]   // on the last gate, a checkpoint gate: it stays there
 	public void SpawnerResumesAfterItsLastCheckpointGate(float clearedAt, string expected)
 	{
-		Level("L1", () => Monitored((1, false), (1, true), (3, false), (1, false)));
+		Level("L1", () => Monitored((1, false), (1, true), (3, false), (1, true)));
 		EngineHost.Run(clearedAt);
 		Messenger.Invoke("Checkpointcleared");
 		Application.LoadLevel("L1");
@@ -191,6 +192,26 @@ public class CheckpointsLevelsScreensTests : GameTest
 					seen += clip;
 		}
 		Assert.Equal("xyz", seen);
+	}
+
+	[Theory]
+	[InlineData(0, 1)]   // a checkpoint gate: the next gate, from its first entry
+	[InlineData(1, 0)]   // the last gate, a checkpoint gate: it stays there
+	public void SequencerLoadedOnACheckpointGateStartsAfterIt(int gateIndex, int spawnIndex)
+	{
+		var animation = Make("A").AddComponent<Animation>();
+		animation.playAutomatically = false;
+		foreach (var clip in new[] { "x", "y", "z" })
+			animation.AddClip(new AnimationClip { length = 0.4f }, clip);
+		var sequencer = Make("Seq").AddComponent<AnimationGatedSequencer>();
+		sequencer.gateList = new()
+		{
+			new() { animationComponent = animation, playCount = 2, checkpointGate = true, animationList = new() { new() { animation = "x" }, new() { animation = "y" } } },
+			new() { animationComponent = animation, playCount = 1, checkpointGate = true, animationList = new() { new() { animation = "z" } } },
+		};
+		sequencer.DeserializeFromJSON(TinyJSON.JSON.Load("{\"gateIndex\":" + gateIndex + ",\"spawnIndex\":" + spawnIndex + "}"));
+		EngineHost.Run(1.1f);
+		Assert.True(animation["z"].normalizedTime > 0f);
 	}
 
 	[Fact]
