@@ -58,6 +58,8 @@ public class CombinationTrigger : MonoBehaviour {
         // Guards against late messages after completion, since a disabled component also removes
         // its listener.
         if(!enabled) return;
+        // A trigger of another puzzle is neither a hit nor a miss here.
+        if(items.FindIndex(x => x.trigger == obj) < 0) return;
 
         if (IsValidHit(obj))
         {

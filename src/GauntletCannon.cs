@@ -4,7 +4,7 @@ using UnityEngine;
 /// Fires pooled bullets from the gun mount after an activation delay, once per cooldown, optionally
 /// gated by a repeating on/off pattern.
 /// </summary>
-public class GauntletCannon : MonoBehaviour
+public class GauntletCannon : DotCannon
 {
     public string pooledObjectName;
     public string firingSound = string.Empty;

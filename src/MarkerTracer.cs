@@ -21,6 +21,11 @@ public class MarkerTracer : MonoBehaviour {
 		gameObject.transform.localScale = Vector3.one;
 		// reset rotation
 		gameObject.transform.rotation = Quaternion.identity;
+		// reset alpha; Start has not run yet on the first use
+		_sprite = GetComponent<tk2dSprite>();
+		Color opaque = _sprite.color;
+		opaque.a = 1f;
+		_sprite.color = opaque;
 		// calculate fadeout step
 		alphaStep = TimeManager.deltaTime / timeLeft;
 		// flash camera

@@ -52,7 +52,7 @@ public class GauntletAudioPropsTests : GameTest
 		var root = new GameObject("boss");
 		var probe = root.AddComponent<DestroyProbe>();
 		var core = MakeComponent<GauntletCore>("core");
-		var gun = MakeObject("gun", typeof(KillPlayerCollider), typeof(DotCannon));
+		var gun = MakeObject("gun", typeof(KillPlayerCollider), typeof(GauntletCannon));
 		core.transform.parent = gun.transform.parent = root.transform;
 		var arm = MakeObject("arm", typeof(KillPlayerCollider));
 		var weakPoints = new[] { MakeObject("w0"), MakeObject("w1") };
@@ -78,7 +78,7 @@ public class GauntletAudioPropsTests : GameTest
 			return;
 		}
 		Assert.True(core.deathSequencerRootObject.activeSelf);
-		Assert.False(gun.GetComponent<KillPlayerCollider>().enabled || gun.GetComponent<DotCannon>().enabled);
+		Assert.False(gun.GetComponent<KillPlayerCollider>().enabled || gun.GetComponent<GauntletCannon>().enabled);
 		Run(1.75f);
 		Assert.True(root);
 		Run(0.25f);
@@ -159,7 +159,10 @@ public class GauntletAudioPropsTests : GameTest
 		Assert.Equal(1f, flash.flashAlpha);
 		Run(0.5f);
 		Assert.Equal(0.5f, marker.GetComponent<tk2dSprite>().color.a, 3);
-		Run(0.5f);
+		ObjectPool.instance.PoolObject(marker);
+		Assert.Same(marker, MarkerTracer.GetMarkerTracer());
+		Assert.Equal(1f, marker.GetComponent<tk2dSprite>().color.a);
+		Run(1f);
 		Assert.False(marker);
 	}
 
@@ -387,6 +390,10 @@ public class GauntletAudioPropsTests : GameTest
 			var animation = AddAnimation(triggers[i], "ok", "no");
 			combination.items.Add(new CombinationTrigger.SequencedTriggerItem { trigger = triggers[i], animationComponent = animation, successAnim = animation.GetClip("ok"), failureAnim = animation.GetClip("no") });
 		}
+		var otherCombination = MakeComponent<CombinationTrigger>("otherLock");
+		var otherTrigger = MakeObject("o0", typeof(CombinationTriggerCollider));
+		var otherAnimation = AddAnimation(otherTrigger, "ok", "no");
+		otherCombination.items = new List<CombinationTrigger.SequencedTriggerItem> { new CombinationTrigger.SequencedTriggerItem { trigger = otherTrigger, animationComponent = otherAnimation, failureAnim = otherAnimation.GetClip("no") } };
 		Frame(0.1f);
 		foreach (var i in new[] { 0, 1, 0 })
 		{
@@ -400,6 +407,7 @@ public class GauntletAudioPropsTests : GameTest
 		Assert.False(combination.animationComponent.isPlaying);
 		Touch(triggers[2], player);
 		Assert.True(combination.animationComponent.isPlaying && !combination.enabled);
+		Assert.False(otherAnimation.isPlaying);
 	}
 
 	[Fact]
