@@ -71,7 +71,11 @@ public class BGFadeListener : MonoBehaviour
 
     private void FinishedFadeOut(AbstractGoTween tween)
     {
-        base.gameObject.SetActive(false);
+        // A FadeIn since the fade-out began keeps the object shown.
+        if (!this._visible)
+        {
+            base.gameObject.SetActive(false);
+        }
     }
 
     private void Start()

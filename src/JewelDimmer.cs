@@ -15,7 +15,9 @@ public class JewelDimmer : MonoBehaviour
 
     private void Awake()
     {
-        // Subscribed in Awake, so it listens while inactive; removed in OnDestroy.
+        // Subscribed in Awake, so it listens while inactive; removed in OnDestroy. The sprite is
+        // fetched here, so a menu change heard before Start can tint it.
+        this._sprite = base.GetComponent<UISprite>();
         Messenger<GameObject>.AddListener("OnMainMenuChanged", new Callback<GameObject>(this.OnItemChange));
     }
 
@@ -50,9 +52,8 @@ public class JewelDimmer : MonoBehaviour
 
     private void Start()
     {
-        // Starts lit unless startDimmed; Start fetches the sprite before any dim call.
+        // Starts lit unless startDimmed.
         this._isLit = true;
-        this._sprite = base.GetComponent<UISprite>();
         if (this.startDimmed)
         {
             this.Dim();

@@ -116,6 +116,8 @@ public class MenusCalibrationHelpTests : GameTest
 		var menu = Make("Menu").AddComponent<UICenterOnChild>();
 		var classic = Jewel("Classic", menu, false);
 		var codeRed = Jewel("CodeRed", menu, true);
+		Messenger<GameObject>.Invoke("OnMainMenuChanged", classic.targetItem);
+		Assert.Equal(Lit, Tint(classic));
 		EngineHost.Frame(0.1f);
 		Assert.Equal(Dim, Tint(codeRed));
 		Messenger<GameObject>.Invoke("OnMainMenuChanged", codeRed.targetItem);
@@ -158,6 +160,12 @@ public class MenusCalibrationHelpTests : GameTest
 		EngineHost.Run(0.6f);
 		Assert.True(lockdownBG.activeSelf);
 		Assert.False(minesBG.activeSelf);
+		Assert.Equal(Lit, art.color);
+		Messenger<GameObject>.Invoke("OnMainMenuChanged", minesItem);
+		EngineHost.Run(0.2f);
+		Messenger<GameObject>.Invoke("OnMainMenuChanged", lockdownItem);
+		EngineHost.Run(0.6f);
+		Assert.True(lockdownBG.activeSelf);
 		Assert.Equal(Lit, art.color);
 	}
 
