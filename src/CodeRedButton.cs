@@ -22,7 +22,6 @@ public class CodeRedButton : ButtonBase
                 SocialGamingManager.logEvent("selected_codered", false);
             }
             ScreenManager.instance.AddScreen("UI_AssumeThePosition", this.nextScreenDelay);
-            SocialGamingManager.logEvent("selected_codered", false);
         }
     }
 

@@ -11,9 +11,6 @@ public class FirstTryListener : MonoBehaviour
 	void Awake () 
     {
         _firstTryValid = true;
-        Messenger<CheckpointTag, int>.AddListener(StartingPrefabSelector.MSG_ONLOADEDLEVEL, OnStartLevel);
-        // Added in Awake but removed in OnDisable, so re-enabling does not listen again.
-        Messenger.AddListener(CheckpointMonitor.MSG_FINISH_LINE_CLEARED, OnFinishLineReached);
 	}
 
     void Start ()
@@ -29,7 +26,8 @@ public class FirstTryListener : MonoBehaviour
 
     void OnEnable()
     {
-
+        Messenger<CheckpointTag, int>.AddListener(StartingPrefabSelector.MSG_ONLOADEDLEVEL, OnStartLevel);
+        Messenger.AddListener(CheckpointMonitor.MSG_FINISH_LINE_CLEARED, OnFinishLineReached);
     }
 
     void OnDisable()

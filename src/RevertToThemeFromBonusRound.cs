@@ -36,7 +36,8 @@ public class RevertToThemeFromBonusRound : MonoBehaviour
 
     private void OnGameEnd()
     {
-        if (_roundStarted)
+        // The event manager may already be gone when objects disable during shutdown.
+        if (_roundStarted && Fabric.EventManager.Instance != null)
         {
             // Only undoes the bonus-round volume if a round actually began, so ending a normal
             // level leaves the theme mix untouched.

@@ -43,10 +43,6 @@ public class ScoreData : MonoBehaviour
         // its own value; SetupData must run first so the key is built from the right leaderboard.
         highscore = PlayerPrefs.GetInt("highscore" + leaderboardToSubmitTo);
         _model = gameObject.GetComponent<LeaderboardModel>();
-
-        // Added in Awake but removed in OnDisable, so after a disable and re-enable this object no
-        // longer hears leaderboard loads.
-        Messenger<LeaderboardModel>.AddListener("onFinishedLoadingLeaderboard", OnLeaderboardLoaded);
     }
 
     private void SetupData()
@@ -73,6 +69,7 @@ public class ScoreData : MonoBehaviour
         Messenger<int>.AddListener("scoredata_addCombo", AddToCombo);
         Messenger.AddListener("PlayerRevived", OnPlayerRevive);
         Messenger.AddListener("PlayerCrashedAndBurned", OnCrashNBurn);
+        Messenger<LeaderboardModel>.AddListener("onFinishedLoadingLeaderboard", OnLeaderboardLoaded);
     }
 
     void OnDisable()

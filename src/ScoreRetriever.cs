@@ -142,6 +142,7 @@ public class ScoreRetriever
 			if(_entries.Count < 5 && !_disableScopeIncrease)
 			{
 				_disableScopeIncrease = true;
+				TagLocalPlayer();
 				_RetrieveScores(false, GameCenterLeaderboardTimeScope.Week, getSearchRank(50), 100, _currentLeaderboardID);
 			}
 			else

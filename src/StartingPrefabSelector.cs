@@ -13,9 +13,6 @@ public class StartingPrefabSelector : MonoBehaviour {
 
     // Use this for initialization
 	void Awake () {
-        // The listener is added in Awake but removed in OnDisable, so it is registered only once
-        // while the object lives.
-        Messenger<CheckpointTag, int>.AddListener(MSG_ONLOADEDLEVEL, OnLoadLevel);
 	}
 
     void Start()
@@ -30,7 +27,7 @@ public class StartingPrefabSelector : MonoBehaviour {
 
     void OnEnable()
     {
-
+        Messenger<CheckpointTag, int>.AddListener(MSG_ONLOADEDLEVEL, OnLoadLevel);
     }
 
     void OnDisable()
