@@ -92,8 +92,8 @@ public class CombinationTrigger : MonoBehaviour {
 
     private bool IsValidHit(GameObject obj)
     {
-        // Objects not in the list give -1 and fail; if one object appears twice, only its first
-        // position counts.
+        // Objects not in the list give -1 (OnHit has already passed over them); if one object
+        // appears twice, only its first position counts.
         int checkIndex = items.FindIndex(x => x.trigger == obj);
         if (checkIndex >= 0 && checkIndex == index)
         {
