@@ -15,8 +15,8 @@ public class AchievementToast : MonoBehaviour
 
     private void Dismiss()
     {
-        GameScreen component = base.gameObject.GetComponent<GameScreen>();
-        component.ExitScreen();
+        GameScreen screen = base.gameObject.GetComponent<GameScreen>();
+        screen.ExitScreen();
     }
 
     private void Start()

@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 /// <summary>
@@ -21,8 +20,8 @@ public class AchievementToastListener : MonoBehaviour
     private void ShowAchievement(string name)
     {
         // The UI_Toast screen must carry an AchievementToast component.
-        GameObject obj2 = ScreenManager.instance.AddScreen("UI_Toast");
-        obj2.GetComponent<AchievementToast>().SetAchievementName(name);
+        GameObject toast = ScreenManager.instance.AddScreen("UI_Toast");
+        toast.GetComponent<AchievementToast>().SetAchievementName(name);
     }
 
     private void Start()

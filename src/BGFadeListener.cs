@@ -26,16 +26,16 @@ public class BGFadeListener : MonoBehaviour
 
     private void ChangeChildrenColors()
     {
-        tk2dSprite component = base.gameObject.GetComponent<tk2dSprite>();
-        if (component != null)
+        tk2dSprite sprite = base.gameObject.GetComponent<tk2dSprite>();
+        if (sprite != null)
         {
-            component.color = this.SetColorHelper(component.color);
+            sprite.color = this.SetColorHelper(sprite.color);
         }
         // GetComponentsInChildren includes this object, so a sprite here is set twice, which is
         // harmless.
-        foreach (tk2dSprite sprite2 in base.gameObject.GetComponentsInChildren<tk2dSprite>())
+        foreach (tk2dSprite childSprite in base.gameObject.GetComponentsInChildren<tk2dSprite>())
         {
-            sprite2.color = this.SetColorHelper(sprite2.color);
+            childSprite.color = this.SetColorHelper(childSprite.color);
         }
     }
 

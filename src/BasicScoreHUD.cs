@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 /// <summary>
@@ -49,27 +48,27 @@ public class BasicScoreHUD : MonoBehaviour
     {
         // The crown sits 5 units left of the name's left edge.
         Vector3 localPosition = this.topScoreNameLabel.gameObject.transform.localPosition;
-        Vector2 vector2 = this.topScoreNameLabel.font.CalculatePrintedSize(this.topScoreNameLabel.text, true, UIFont.SymbolStyle.Uncolored);
+        Vector2 nameSize = this.topScoreNameLabel.font.CalculatePrintedSize(this.topScoreNameLabel.text, true, UIFont.SymbolStyle.Uncolored);
         // Printed size is in font units; multiplying by local scale gives panel units.
-        vector2.x *= this.topScoreNameLabel.gameObject.transform.localScale.x;
-        Vector3 vector3 = this.crownImage.transform.localPosition;
+        nameSize.x *= this.topScoreNameLabel.gameObject.transform.localScale.x;
+        Vector3 crownPosition = this.crownImage.transform.localPosition;
         // Assumes the name label is right-anchored, so its left edge is x minus width; e.g. x 100
         // and width 40 put the crown at 55.
-        vector3.x = (localPosition.x - vector2.x) - 5f;
-        this.crownImage.transform.localPosition = vector3;
+        crownPosition.x = (localPosition.x - nameSize.x) - 5f;
+        this.crownImage.transform.localPosition = crownPosition;
     }
 
     private void SetupHighScoreNamePosition()
     {
         Vector3 localPosition = this.highscoreLabel.gameObject.transform.localPosition;
-        Vector2 vector2 = this.highscoreLabel.font.CalculatePrintedSize(this.highscoreLabel.text, true, UIFont.SymbolStyle.Uncolored);
-        vector2.x *= this.highscoreLabel.gameObject.transform.localScale.x;
+        Vector2 highscoreSize = this.highscoreLabel.font.CalculatePrintedSize(this.highscoreLabel.text, true, UIFont.SymbolStyle.Uncolored);
+        highscoreSize.x *= this.highscoreLabel.gameObject.transform.localScale.x;
         // The name's right edge sits 5 units left of the high score's left edge, e.g. x 200 and
         // width 60 give 135.
-        float num = (localPosition.x - 5f) - vector2.x;
-        Vector3 vector3 = this.topScoreNameLabel.transform.localPosition;
-        vector3.x = num;
-        this.topScoreNameLabel.transform.localPosition = vector3;
+        float nameX = (localPosition.x - 5f) - highscoreSize.x;
+        Vector3 namePosition = this.topScoreNameLabel.transform.localPosition;
+        namePosition.x = nameX;
+        this.topScoreNameLabel.transform.localPosition = namePosition;
         // The crown depends on the name position, so it is placed after it.
         this.SetupCrownImage();
     }

@@ -23,10 +23,10 @@ public class BrimstonePinballButton : ButtonBase
     /// </summary>
     private bool IsLit()
     {
-        JewelDimmer componentInChildren = base.gameObject.GetComponentInChildren<JewelDimmer>();
-        if (componentInChildren != null)
+        JewelDimmer dimmer = base.gameObject.GetComponentInChildren<JewelDimmer>();
+        if (dimmer != null)
         {
-            return componentInChildren.IsLit();
+            return dimmer.IsLit();
         }
         return true;
     }

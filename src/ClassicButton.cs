@@ -13,8 +13,8 @@ public class ClassicButton : ButtonBase
         if (this.IsLit())
         {
             // "tutcomplete" defaults to 0, so a new player always gets Lockdown.
-            int num = PlayerPrefs.GetInt("tutcomplete", 0);
-            if (num == 0)
+            int tutComplete = PlayerPrefs.GetInt("tutcomplete", 0);
+            if (tutComplete == 0)
             {
                 UIState.Instance.LevelToLoad = "Lockdown";
             }
@@ -40,10 +40,10 @@ public class ClassicButton : ButtonBase
 
     private bool IsLit()
     {
-        JewelDimmer componentInChildren = base.gameObject.GetComponentInChildren<JewelDimmer>();
-        if (componentInChildren != null)
+        JewelDimmer dimmer = base.gameObject.GetComponentInChildren<JewelDimmer>();
+        if (dimmer != null)
         {
-            return componentInChildren.IsLit();
+            return dimmer.IsLit();
         }
         return true;
     }

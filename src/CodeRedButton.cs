@@ -27,10 +27,10 @@ public class CodeRedButton : ButtonBase
 
     private bool IsLit()
     {
-        JewelDimmer componentInChildren = base.gameObject.GetComponentInChildren<JewelDimmer>();
-        if (componentInChildren != null)
+        JewelDimmer dimmer = base.gameObject.GetComponentInChildren<JewelDimmer>();
+        if (dimmer != null)
         {
-            return componentInChildren.IsLit();
+            return dimmer.IsLit();
         }
         return true;
     }

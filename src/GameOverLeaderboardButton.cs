@@ -7,12 +7,12 @@ public class GameOverLeaderboardButton : MonoBehaviour
 {
     private void OnClick()
     {
-        GameObject obj2 = GameObject.FindGameObjectWithTag("scoreKeeper");
+        GameObject scoreKeeper = GameObject.FindGameObjectWithTag("scoreKeeper");
         // Does nothing when no object has the "scoreKeeper" tag.
-        if (obj2 != null)
+        if (scoreKeeper != null)
         {
-            ScoreData component = obj2.GetComponent<ScoreData>();
-            SocialGamingManager.ShowLeaderboards(component.leaderboardToSubmitTo);
+            ScoreData scoreData = scoreKeeper.GetComponent<ScoreData>();
+            SocialGamingManager.ShowLeaderboards(scoreData.leaderboardToSubmitTo);
         }
     }
 }

@@ -13,12 +13,12 @@ public class GameOverScreenData : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
-        GameObject obj2 = GameObject.FindGameObjectWithTag("scoreKeeper");
-        if (obj2 != null)
+        GameObject scoreKeeper = GameObject.FindGameObjectWithTag("scoreKeeper");
+        if (scoreKeeper != null)
         {
-            ScoreData component = obj2.GetComponent<ScoreData>();
-            this.scoreLabel.text = component.commaNumber(component.score);
-            this.model.gameTypeLeaderboard = component.BoardModel.gameTypeLeaderboard;
+            ScoreData scoreData = scoreKeeper.GetComponent<ScoreData>();
+            this.scoreLabel.text = scoreData.commaNumber(scoreData.score);
+            this.model.gameTypeLeaderboard = scoreData.BoardModel.gameTypeLeaderboard;
             SocialGamingManager.logEvent("view_gameOver", false);
         }
     }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 /// <summary>
@@ -11,9 +10,9 @@ public class HelpPanelsHandler : MonoBehaviour
 
     private void HideAllPanels()
     {
-        foreach (GameObject obj2 in this.panels)
+        foreach (GameObject panel in this.panels)
         {
-            obj2.SetActive(false);
+            panel.SetActive(false);
         }
     }
 

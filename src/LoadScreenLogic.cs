@@ -28,8 +28,8 @@ public class LoadScreenLogic : MonoBehaviour
         ScreenManager.instance.RemoveAllScreens(true);
         ScreenManager.instance.LoadScreenObject("LoadingPrefab");
         // The new object has its own LoadScreenLogic instance, which runs the load on its own.
-        GameObject obj2 = new GameObject();
-        LoadScreenLogic logic = obj2.AddComponent<LoadScreenLogic>();
+        GameObject loaderObject = new GameObject();
+        LoadScreenLogic logic = loaderObject.AddComponent<LoadScreenLogic>();
         logic.levelToLoad = "EmptyLoadingScene";
         if (DeviceInfo.IsOniPad)
         {
@@ -46,8 +46,8 @@ public class LoadScreenLogic : MonoBehaviour
     /// </summary>
     public static void LoadLevelFromLoader(string levelName)
     {
-        GameObject obj2 = new GameObject();
-        LoadScreenLogic logic = obj2.AddComponent<LoadScreenLogic>();
+        GameObject loaderObject = new GameObject();
+        LoadScreenLogic logic = loaderObject.AddComponent<LoadScreenLogic>();
         logic.levelToLoad = levelName;
     }
 

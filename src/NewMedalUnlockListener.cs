@@ -49,10 +49,10 @@ public class NewMedalUnlockListener : MonoBehaviour
         // Cleared so awards left from an earlier results screen are not replayed.
         AwardQueue.Clear();
 
-        foreach (GameOverMedalViewer obj in viewersList)
+        foreach (GameOverMedalViewer viewer in viewersList)
         {
-            AwardQueue.Add(obj.awardType);
-            obj.hideOnFirstCycle = true;
+            AwardQueue.Add(viewer.awardType);
+            viewer.hideOnFirstCycle = true;
         }
 
         //create new screens that slam each medal in - tween it in via the list
@@ -60,7 +60,7 @@ public class NewMedalUnlockListener : MonoBehaviour
         float totalDelay = 1f;
         // Screens are pushed 1 s apart then every queueDelay. Example: three medals at 4 s go in
         // at 1, 5 and 9 s, and the button returns at 13 s.
-        foreach (GameOverMedalViewer obj in viewersList)
+        foreach (GameOverMedalViewer viewer in viewersList)
         {
             ScreenManager.instance.AddScreen("UI_MedalSlammerScreen", totalDelay);
             totalDelay += queueDelay;

@@ -9,16 +9,16 @@ public class PauseScreenData : MonoBehaviour
 
     private void Start()
     {
-        GameObject obj2 = GameObject.FindGameObjectWithTag("scoreKeeper");
+        GameObject scoreKeeper = GameObject.FindGameObjectWithTag("scoreKeeper");
         // Shows 0:00 when there is no score keeper.
-        int num = 0;
-        if (obj2 != null)
+        int elapsedSeconds = 0;
+        if (scoreKeeper != null)
         {
-            ScoreData component = GameObject.FindGameObjectWithTag("scoreKeeper").GetComponent<ScoreData>();
-            num = (int) component.elapsedTime;
+            ScoreData scoreData = GameObject.FindGameObjectWithTag("scoreKeeper").GetComponent<ScoreData>();
+            elapsedSeconds = (int) scoreData.elapsedTime;
         }
         // Integer division gives whole minutes, e.g. 125 seconds shows "2:05".
-        this.pauseLabel.text = string.Format("{0:0}:{1:00}", Mathf.Floor((float) (num / 60)), num % 60);
+        this.pauseLabel.text = string.Format("{0:0}:{1:00}", Mathf.Floor((float) (elapsedSeconds / 60)), elapsedSeconds % 60);
     }
 
     private void Update()

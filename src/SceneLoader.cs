@@ -38,9 +38,9 @@ public class SceneLoader : MonoBehaviour
 
     private void PlayAnim()
     {
-        foreach (GoKitTweenFlowComponent component in base.gameObject.GetComponentsInChildren<GoKitTweenFlowComponent>())
+        foreach (GoKitTweenFlowComponent flow in base.gameObject.GetComponentsInChildren<GoKitTweenFlowComponent>())
         {
-            component.PlayFlow();
+            flow.PlayFlow();
         }
         // Two seconds leaves time for the flows to finish before the object goes.
         UnityEngine.Object.Destroy(base.gameObject, 2f);

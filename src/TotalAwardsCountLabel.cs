@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 /// <summary>
@@ -23,8 +22,8 @@ public class TotalAwardsCountLabel : MonoBehaviour
 
     private void SetLabel()
     {
-        UILabel component = base.GetComponent<UILabel>();
-        component.text = string.Concat(new object[] { AwardManager.instance.GetTotalUnlockedAwards(this.gameType), "/", AwardManager.instance.GetTotalAwards(this.gameType) });
+        UILabel label = base.GetComponent<UILabel>();
+        label.text = string.Concat(new object[] { AwardManager.instance.GetTotalUnlockedAwards(this.gameType), "/", AwardManager.instance.GetTotalAwards(this.gameType) });
     }
 
     private void OnDestroy()

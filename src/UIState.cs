@@ -17,9 +17,9 @@ public class UIState : MonoBehaviour
         {
             if (_instance == null)
             {
-                GameObject obj = new GameObject("UIState");
-                UnityEngine.Object.DontDestroyOnLoad(obj);
-                _instance = obj.AddComponent<UIState>();
+                GameObject go = new GameObject("UIState");
+                UnityEngine.Object.DontDestroyOnLoad(go);
+                _instance = go.AddComponent<UIState>();
             }
             return _instance;
         }
