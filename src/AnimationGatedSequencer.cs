@@ -15,7 +15,7 @@ public class AnimationGatedSequencer : MonoBehaviour
     public float initialDelay = 1f;
     public List<AnimationGate> gateList;
 
-    private float timeTilNextSpawn;
+    private float timeTilNextAnimation;
     private int currentGateIndex;
     private int currentIndex;
     private AnimDataEntry _lastEntryPlayed;
@@ -24,7 +24,7 @@ public class AnimationGatedSequencer : MonoBehaviour
 	// Use this for initialization
 	void Start () 
     {
-        timeTilNextSpawn = initialDelay;
+        timeTilNextAnimation = initialDelay;
         
         // gateList must hold at least one gate, and each gate's animation list at least one entry,
         // or the indexing here and in Update throws.
@@ -40,13 +40,13 @@ public class AnimationGatedSequencer : MonoBehaviour
 
     void Update()
     {
-        timeTilNextSpawn -= TimeManager.deltaTime;
-        if (timeTilNextSpawn <= 0)
+        timeTilNextAnimation -= TimeManager.deltaTime;
+        if (timeTilNextAnimation <= 0)
         {
             PlayItem();
             // The wait is read before MoveToNextItem, so it is the delay after the item just
             // played, not the next one.
-            timeTilNextSpawn = gateList[currentGateIndex].animationList[currentIndex].delayTilNextAnimation;
+            timeTilNextAnimation = gateList[currentGateIndex].animationList[currentIndex].delayTilNextAnimation;
             MoveToNextItem();
         }
     }

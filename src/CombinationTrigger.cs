@@ -66,10 +66,10 @@ public class CombinationTrigger : MonoBehaviour {
             // In this branch the hit is always the current item, so this check always passes.
             if (ShouldPlayHitAnim(obj))
             {
-                var hitAnim = items[index];
-                if (hitAnim.successAnim != null)
+                var hitItem = items[index];
+                if (hitItem.successAnim != null)
                 {
-                    hitAnim.animationComponent.Play(hitAnim.successAnim.name);
+                    hitItem.animationComponent.Play(hitItem.successAnim.name);
                 }
 
                 index++;

@@ -64,9 +64,9 @@ public class GameOverMedalViewer : MonoBehaviour
 
     private bool _inited = false;
 
-    //determines the scale for the active medal vs the inactive one (which is always smaller)
-    private float _activeScaleUp = .3f;
-    private float _lockedScaledDown = .2f;
+    //tween times in seconds: the active medal grows in, the inactive one shrinks away
+    private float _scaleUpDuration = .3f;
+    private float _scaleDownDuration = .2f;
 
     /// <summary>
     /// Start is left empty; setup waits for the first Update so the difficulty button is ready
@@ -148,9 +148,9 @@ public class GameOverMedalViewer : MonoBehaviour
                     //the "active" medal should be the unlocked one
                     t.localScale = Vector3.zero;
                     unlockedObj.SetActive(true);
-                    // The grow tween waits _lockedScaledDown seconds, the same time as the shrink
+                    // The grow tween waits _scaleDownDuration seconds, the same time as the shrink
                     // tween of the other medal, so the two never overlap on screen.
-                    Go.to(t, _activeScaleUp, new GoTweenConfig().scale(1f).setEaseType(GoEaseType.BackOut).setDelay(_lockedScaledDown));
+                    Go.to(t, _scaleUpDuration, new GoTweenConfig().scale(1f).setEaseType(GoEaseType.BackOut).setDelay(_scaleDownDuration));
                 }
                 else
                 {
@@ -170,7 +170,7 @@ public class GameOverMedalViewer : MonoBehaviour
                     // The object is deactivated only in the tween callback, so activeSelf stays
                     // true while it shrinks; a second refresh during that 0.2 s will start the
                     // shrink again.
-                    Go.to(t, _lockedScaledDown, new GoTweenConfig().scale(.01f).setEaseType(GoEaseType.BackIn).onComplete((tweeen) => { lockedObj.SetActive(false); }));
+                    Go.to(t, _scaleDownDuration, new GoTweenConfig().scale(.01f).setEaseType(GoEaseType.BackIn).onComplete((tween) => { lockedObj.SetActive(false); }));
                 }
                 else
                 {
@@ -191,7 +191,7 @@ public class GameOverMedalViewer : MonoBehaviour
                 if (animated)
                 {
                     t.localScale = Vector3.one;
-                    Go.to(t, _lockedScaledDown, new GoTweenConfig().scale(.01f).setEaseType(GoEaseType.BackIn).onComplete((tweeen) => { unlockedObj.SetActive(false); }));
+                    Go.to(t, _scaleDownDuration, new GoTweenConfig().scale(.01f).setEaseType(GoEaseType.BackIn).onComplete((tween) => { unlockedObj.SetActive(false); }));
                 }
                 else
                 {
@@ -209,7 +209,7 @@ public class GameOverMedalViewer : MonoBehaviour
                 {
                     t.localScale = Vector3.zero;
                     lockedObj.SetActive(true);
-                    Go.to(t, _activeScaleUp, new GoTweenConfig().scale(1f).setEaseType(GoEaseType.BackOut).setDelay(_lockedScaledDown));
+                    Go.to(t, _scaleUpDuration, new GoTweenConfig().scale(1f).setEaseType(GoEaseType.BackOut).setDelay(_scaleDownDuration));
                 }
                 else
                 {
@@ -228,20 +228,20 @@ public class GameOverMedalViewer : MonoBehaviour
     private MedalViewEntry GetEntry(DifficultyMode.DMode mode)
     {
         GameType lvl = GameFlowControl.CurrentGameType;
-        LevelMedalsEntry entries = levels.Find(x => x.level == lvl);
+        LevelMedalsEntry levelEntry = levels.Find(x => x.level == lvl);
 
-        if (entries != null)
+        if (levelEntry != null)
         {
             switch(mode)
             {
                 case DifficultyMode.DMode.Easy:
-                    return entries.easy;
+                    return levelEntry.easy;
                 case DifficultyMode.DMode.Normal:
-                    return entries.normal;
+                    return levelEntry.normal;
                 case DifficultyMode.DMode.Hard:
-                    return entries.hard;
+                    return levelEntry.hard;
                 default:
-                    return entries.easy;
+                    return levelEntry.easy;
             }
         }
         
@@ -256,8 +256,8 @@ public class GameOverMedalViewer : MonoBehaviour
     {
         foreach(int id in ids)
         {
-            int containes = levels.FindIndex(x => x.ContainsID(id));
-            if (containes >= 0)
+            int levelIndex = levels.FindIndex(x => x.ContainsID(id));
+            if (levelIndex >= 0)
             {
                 return true;
             }

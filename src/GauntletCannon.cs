@@ -40,8 +40,8 @@ public class GauntletCannon : DotCannon
     void OnDrawGizmos()
     {
         var start = gameObject.transform.position;
-        Vector3 left = new Vector3(1, 0, 0);
-        Gizmos.DrawLine(start, start + left * 1f);
+        Vector3 right = new Vector3(1, 0, 0);
+        Gizmos.DrawLine(start, start + right * 1f);
     }
 
     // Update is called once per frame

@@ -11,7 +11,7 @@ public class HelpMenuIntro : MonoBehaviour
     private float _timeLeft;
     private IndependentTimeScale _timeScaler;
 
-    private void MoveToPage1()
+    private void MoveToTargetPage()
     {
         this._centerManager.CenterTo(this.targetPage.transform);
     }
@@ -29,7 +29,7 @@ public class HelpMenuIntro : MonoBehaviour
         this._timeLeft -= this._timeScaler.realTimeDelta;
         if (this._timeLeft < 0f)
         {
-            this.MoveToPage1();
+            this.MoveToTargetPage();
             // Disabling stops Update, so the page centres only once.
             base.enabled = false;
         }

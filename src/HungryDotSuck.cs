@@ -65,11 +65,11 @@ public class HungryDotSuck : MonoBehaviour {
 		// GoKit animates the ShrinkTweener property by name from 0 to 1 in 0.79 s after a 0.05 s
 		// delay; renaming the property breaks the tween.
 		FloatTweenProperty eatProp = new FloatTweenProperty("ShrinkTweener", 1.0f, false);
-        GoTweenConfig shrinkProp = new GoTweenConfig();
-        shrinkProp.addTweenProperty(eatProp);
-        shrinkProp.setEaseType(GoEaseType.Linear);
-        shrinkProp.setDelay(0.05f);
-        _shrinkTween = new GoTween(this, 0.79f, shrinkProp, null);
+        GoTweenConfig shrinkConfig = new GoTweenConfig();
+        shrinkConfig.addTweenProperty(eatProp);
+        shrinkConfig.setEaseType(GoEaseType.Linear);
+        shrinkConfig.setDelay(0.05f);
+        _shrinkTween = new GoTween(this, 0.79f, shrinkConfig, null);
         // Kept after completion so OnDisable can still remove it.
         _shrinkTween.autoRemoveOnComplete = false;
         Go.addTween(_shrinkTween);

@@ -29,9 +29,9 @@ public class LevelSelectMedalViewer : MonoBehaviour
 
     private bool _inited = false;
 
-    //determines the scale for the active medal vs the inactive one (which is always smaller)
-    private float _activeScaleUp = .3f;
-    private float _lockedScaledDown = .2f;
+    //tween times in seconds: the active medal grows in, the inactive one shrinks away
+    private float _scaleUpDuration = .3f;
+    private float _scaleDownDuration = .2f;
 
     void Start()
     {
@@ -81,7 +81,7 @@ public class LevelSelectMedalViewer : MonoBehaviour
                 t.localScale = Vector3.zero;
                 unlockedObj.SetActive(true);
 
-                Go.to(t, _activeScaleUp, new GoTweenConfig().scale(1f).setEaseType(GoEaseType.BackOut).setDelay(_lockedScaledDown));
+                Go.to(t, _scaleUpDuration, new GoTweenConfig().scale(1f).setEaseType(GoEaseType.BackOut).setDelay(_scaleDownDuration));
             }
 
             bool isLockedActive = lockedObj.activeSelf;
@@ -92,7 +92,7 @@ public class LevelSelectMedalViewer : MonoBehaviour
                 t.localScale = Vector3.one;
                 // The locked object is deactivated only after the 0.2 s shrink, so a fast second
                 // cycle can restart this tween.
-                Go.to(t, _lockedScaledDown, new GoTweenConfig().scale(.01f).setEaseType(GoEaseType.BackIn).onComplete((tweeen) => { lockedObj.SetActive(false); }));
+                Go.to(t, _scaleDownDuration, new GoTweenConfig().scale(.01f).setEaseType(GoEaseType.BackIn).onComplete((tween) => { lockedObj.SetActive(false); }));
             }
         }
         else
@@ -103,7 +103,7 @@ public class LevelSelectMedalViewer : MonoBehaviour
                 Transform t = unlockedObj.transform;
 
                 t.localScale = Vector3.one;
-                Go.to(t, _lockedScaledDown, new GoTweenConfig().scale(.01f).setEaseType(GoEaseType.BackIn).onComplete((tweeen) => { unlockedObj.SetActive(false); }));
+                Go.to(t, _scaleDownDuration, new GoTweenConfig().scale(.01f).setEaseType(GoEaseType.BackIn).onComplete((tween) => { unlockedObj.SetActive(false); }));
             }
 
             bool isLockedActive = lockedObj.activeSelf;
@@ -116,7 +116,7 @@ public class LevelSelectMedalViewer : MonoBehaviour
 
                 // Starts after the 0.2 s shrink of the other medal so only one medal is visible at
                 // a time.
-                Go.to(t, _activeScaleUp, new GoTweenConfig().scale(1f).setEaseType(GoEaseType.BackOut).setDelay(_lockedScaledDown));
+                Go.to(t, _scaleUpDuration, new GoTweenConfig().scale(1f).setEaseType(GoEaseType.BackOut).setDelay(_scaleDownDuration));
             }
         }
     }

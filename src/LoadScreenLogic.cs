@@ -56,9 +56,9 @@ public class LoadScreenLogic : MonoBehaviour
         // An empty name loads nothing and leaves this object alive.
         if (this.levelToLoad != string.Empty)
         {
-            AsyncOperation resourceRequest = GameStartUp.LoadLevelAsync(this.levelToLoad);
+            AsyncOperation loadOperation = GameStartUp.LoadLevelAsync(this.levelToLoad);
             this._loading = true;
-            yield return resourceRequest;
+            yield return loadOperation;
             // Sent only after the async load finishes, so SceneLoader plays its exit animation
             // over the new scene.
             Messenger.Invoke("FinishedLoadingLevel");

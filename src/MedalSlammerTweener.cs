@@ -63,8 +63,8 @@ public class MedalSlammerTweener : MonoBehaviour
                 GameObject goCam = GameObject.FindGameObjectWithTag("UICamera");
                 if (goCam != null)
                 {
-                    CameraShakeEffects shack = goCam.GetComponent<CameraShakeEffects>();
-                    shack.ShakeCamera(.05f, .2f);
+                    CameraShakeEffects cameraShake = goCam.GetComponent<CameraShakeEffects>();
+                    cameraShake.ShakeCamera(.05f, .2f);
                 }
 
                 if (particlesPrefab != null)

@@ -322,8 +322,8 @@ public class PlayerControl : MonoBehaviour
 		Vector3 acceleration = Input.acceleration;
 		acceleration.x = -Input.acceleration.y;
 		acceleration.y = Input.acceleration.x;
-		Quaternion accell = new Quaternion(acceleration.x, acceleration.y, acceleration.z, 0f);
-		Quaternion rotatedVector = accell * this._axis;
+		Quaternion accel = new Quaternion(acceleration.x, acceleration.y, acceleration.z, 0f);
+		Quaternion rotatedVector = accel * this._axis;
 ;
 
 		Vector3 planePoint = new Vector3(rotatedVector.x, rotatedVector.y, rotatedVector.z);
@@ -467,8 +467,8 @@ public class PlayerControl : MonoBehaviour
 
 		Camera.main.GetComponent<CameraShakeEffects>().ShakeCamera(0.1f, 0.5f);
 		Camera.main.GetComponent<CameraWhiteFlash>().FlashWhite(0.8f);
-		GameObject deathPrefab = Instantiate(playeDeathPrefab) as GameObject;
-		deathPrefab.transform.position = gameObject.transform.position;
+		GameObject deathEffect = Instantiate(playeDeathPrefab) as GameObject;
+		deathEffect.transform.position = gameObject.transform.position;
 		// Deactivating the object stops Update, so the death sequence runs once.
 		gameObject.SetActive(false);
 		if (smoke != null)
@@ -491,8 +491,8 @@ public class PlayerControl : MonoBehaviour
 		Vector3 acceleration = Input.acceleration;
 		acceleration.x = -Input.acceleration.y;
 		acceleration.y = Input.acceleration.x;
-		Quaternion accell = new Quaternion(acceleration.x, acceleration.y, acceleration.z, 0f);
-		Quaternion rotatedVector = accell * this._axis;
+		Quaternion accel = new Quaternion(acceleration.x, acceleration.y, acceleration.z, 0f);
+		Quaternion rotatedVector = accel * this._axis;
 		
 		Vector3 planePoint = new Vector3(rotatedVector.x, rotatedVector.y, rotatedVector.z);
 		
@@ -536,7 +536,7 @@ public class PlayerControl : MonoBehaviour
 		_dmgAnimation.Play();
 		if (totalLives <= 0)
 		{
-			RanOutofLives();
+			RanOutOfLives();
 		}
 		else
 		{
@@ -553,7 +553,7 @@ public class PlayerControl : MonoBehaviour
 		Messenger<int>.Invoke("playerdamaged", totalLives);
 	}
 	
-	private void RanOutofLives()
+	private void RanOutOfLives()
 	{
 		EventManager.Instance.PostEvent("common/player/hit_enemy", EventAction.PlaySound, gameObject);
 		Messenger.Invoke("PlayerCrashedAndBurned");
@@ -575,9 +575,9 @@ public class PlayerControl : MonoBehaviour
 			Camera.main.GetComponent<CameraWhiteFlash>().FlashWhite(0.8f);
 			currentCrashSpeed = crashSpeed;
 			Instantiate(tiltTargetReticlePrefab, gameObject.transform.position, Quaternion.identity);
-			GameObject endTargetPrefab = Instantiate(endGameTargetPrefab, boundary.GetRandomPositionInBoundary(), 
+			GameObject endTarget = Instantiate(endGameTargetPrefab, boundary.GetRandomPositionInBoundary(), 
 			                                         Quaternion.identity) as GameObject;
-			_endGameTarget = endTargetPrefab.GetComponent<RevivalTarget>();
+			_endGameTarget = endTarget.GetComponent<RevivalTarget>();
 			// From the second crash onward the target is shown with Show30Percent.
 			if (_revives >= 1) {
 				_endGameTarget.Show30Percent();

@@ -213,8 +213,8 @@ public class PlayerControlForCalibration : MonoBehaviour
 		Vector3 acceleration = Input.acceleration;
 		acceleration.x = -Input.acceleration.y;
 		acceleration.y = Input.acceleration.x;
-		Quaternion accell = new Quaternion(acceleration.x, acceleration.y, acceleration.z, 0f);
-		Quaternion rotatedVector = accell * this._axis;
+		Quaternion accel = new Quaternion(acceleration.x, acceleration.y, acceleration.z, 0f);
+		Quaternion rotatedVector = accel * this._axis;
 		;
 		
 		Vector3 planePoint = new Vector3(rotatedVector.x, rotatedVector.y, rotatedVector.z);
@@ -290,8 +290,8 @@ public class PlayerControlForCalibration : MonoBehaviour
 		Vector3 acceleration = Input.acceleration;
 		acceleration.x = -Input.acceleration.y;
 		acceleration.y = Input.acceleration.x;
-		Quaternion accell = new Quaternion(acceleration.x, acceleration.y, acceleration.z, 0f);
-		Quaternion rotatedVector = accell * this._axis;
+		Quaternion accel = new Quaternion(acceleration.x, acceleration.y, acceleration.z, 0f);
+		Quaternion rotatedVector = accel * this._axis;
 		
 		Vector3 planePoint = new Vector3(rotatedVector.x, rotatedVector.y, rotatedVector.z);
 		

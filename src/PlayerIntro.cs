@@ -40,8 +40,8 @@ public class PlayerIntro : MonoBehaviour
 	/// </summary>
 	public void SpawnSkidTrails()
 	{
-		GameObject skidPrefab = Instantiate(particlePrefab, Vector3.zero, Quaternion.identity) as GameObject;
-		skidPrefab.transform.parent = playerIntroObject.transform;
-		skidPrefab.transform.localPosition = Vector3.zero;
+		GameObject skidTrail = Instantiate(particlePrefab, Vector3.zero, Quaternion.identity) as GameObject;
+		skidTrail.transform.parent = playerIntroObject.transform;
+		skidTrail.transform.localPosition = Vector3.zero;
 	}
 }

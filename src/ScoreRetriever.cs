@@ -421,12 +421,12 @@ public class ScoreRetriever
 	
 	void RemoveDuplicateEntriesForPlayerID(string plrID)
 	{
-		List<ScoreEntry> localPlrScores = _entries.FindAll((x) => x.playerID == plrID);
-		if(localPlrScores.Count > 1)
+		List<ScoreEntry> playerScores = _entries.FindAll((x) => x.playerID == plrID);
+		if(playerScores.Count > 1)
 		{
-			for(int i = 0; i < localPlrScores.Count - 1; i++)
+			for(int i = 0; i < playerScores.Count - 1; i++)
 			{ // remove all scores but the last one
-				_entries.Remove(localPlrScores[i]);	
+				_entries.Remove(playerScores[i]);	
 			}
 		}
 	}

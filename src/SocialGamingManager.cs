@@ -17,17 +17,17 @@ public class SocialGamingManager : MonoBehaviour
 	
 	
 	public static string LEADERBOARD_EASY_LOCKDOWN = "com.telnetor.gr.lockdown.easy";
-	public static string LEADERBOARD_EASY_POINTOINUM_MINES = "com.telnetor.gr.pointoniummines.easy";
+	public static string LEADERBOARD_EASY_POINTONIUM_MINES = "com.telnetor.gr.pointoniummines.easy";
     public static string LEADERBOARD_EASY_LVL3 = "com.telnetor.gr.jungle.easy";
     public static string LEADERBOARD_EASY_LVL4 = "com.telnetor.gr.dotbotfort.easy";
 
     public static string LEADERBOARD_NORMAL_LOCKDOWN = "com.telnetor.gr.lockdown.normal";
-    public static string LEADERBOARD_NORMAL_POINTOINUM_MINES = "com.telnetor.gr.pointoniummines.normal";
+    public static string LEADERBOARD_NORMAL_POINTONIUM_MINES = "com.telnetor.gr.pointoniummines.normal";
 	public static string LEADERBOARD_NORMAL_LVL3 = "com.telnetor.gr.jungle.normal";
 	public static string LEADERBOARD_NORMAL_LVL4 = "com.telnetor.gr.dotbotfort.normal";
 	
 	public static string LEADERBOARD_HARD_LOCKDOWN = "com.telnetor.gr.lockdown.hard";
-	public static string LEADERBOARD_HARD_POINTOINUM_MINES = "com.telnetor.gr.pointoniummines.hard";
+	public static string LEADERBOARD_HARD_POINTONIUM_MINES = "com.telnetor.gr.pointoniummines.hard";
 	public static string LEADERBOARD_HARD_LVL3 = "com.telnetor.gr.jungle.hard";
 	public static string LEADERBOARD_HARD_LVL4 = "com.telnetor.gr.dotbotfort.hard";
 	public static string LEADERBOARD_TIME_PLAYED = "com.telnetor.gr.timeplayed";
@@ -176,13 +176,13 @@ public class SocialGamingManager : MonoBehaviour
 			leaderboardID = LEADERBOARD_HARD_LOCKDOWN;
 			break;
 		case GameLeaderboard.Level2_Easy:
-			leaderboardID = LEADERBOARD_EASY_POINTOINUM_MINES;
+			leaderboardID = LEADERBOARD_EASY_POINTONIUM_MINES;
 			break;
 		case GameLeaderboard.Level2_Normal:
-			leaderboardID = LEADERBOARD_NORMAL_POINTOINUM_MINES;
+			leaderboardID = LEADERBOARD_NORMAL_POINTONIUM_MINES;
 			break;
 		case GameLeaderboard.Level2_Hard:
-			leaderboardID = LEADERBOARD_HARD_POINTOINUM_MINES;
+			leaderboardID = LEADERBOARD_HARD_POINTONIUM_MINES;
 			break;
 		case GameLeaderboard.Level3_Easy:
 			leaderboardID = LEADERBOARD_EASY_LVL3;

@@ -30,10 +30,10 @@ public class WarpMusic : MonoBehaviour
 	}
 	
 	private void OnPlayerHit(){
-		GoTweenConfig twinConfig = new GoTweenConfig();
+		GoTweenConfig tweenConfig = new GoTweenConfig();
 		FloatTweenProperty floater = new FloatTweenProperty("MusicPitch", 0.9f);
-		twinConfig.addTweenProperty(floater);
-		GoTween tweener = new GoTween(this, 0.25f, twinConfig);
+		tweenConfig.addTweenProperty(floater);
+		GoTween tweener = new GoTween(this, 0.25f, tweenConfig);
 		Go.addTween(tweener);
 		
 		// The dip to 0.9 takes 0.25 seconds and the return to 1.0 starts at 1.2 seconds, so the
@@ -42,10 +42,10 @@ public class WarpMusic : MonoBehaviour
 	}
 	
 	private void ResetPitch(){
-		GoTweenConfig twinConfig = new GoTweenConfig();
+		GoTweenConfig tweenConfig = new GoTweenConfig();
 		FloatTweenProperty floater = new FloatTweenProperty("MusicPitch", 1.0f);
-		twinConfig.addTweenProperty(floater);
-		GoTween tweener = new GoTween(this, 0.5f, twinConfig);
+		tweenConfig.addTweenProperty(floater);
+		GoTween tweener = new GoTween(this, 0.5f, tweenConfig);
 		Go.addTween(tweener);
 	}
 	

@@ -45,7 +45,7 @@ namespace HutongGames.PlayMaker.Actions{
             if(_timeLeft <= 0)
             {
                 _done = true;
-                PlayVolume();
+                SetVolume();
             }
 		}
 		
@@ -55,11 +55,11 @@ namespace HutongGames.PlayMaker.Actions{
             if(_timeLeft <= 0 && !_done)
             {
                 _done = true;
-                PlayVolume();
+                SetVolume();
             }
 		}
 		
-        private void PlayVolume(){
+        private void SetVolume(){
             if(!string.IsNullOrEmpty(eventName.Value)){
                 GameObject owner = Owner;
                 if(ignoreParent){
