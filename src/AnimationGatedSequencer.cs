@@ -97,8 +97,7 @@ public class AnimationGatedSequencer : MonoBehaviour
             currentIndex = 0;
 
             // reset gate's played count to 0
-            var gate = gateList[currentGateIndex];
-            gate.PlayedAnims = 0;
+            gateList[currentGateIndex].PlayedAnims = 0;
         }
         else
         {
@@ -134,8 +133,7 @@ public class AnimationGatedSequencer : MonoBehaviour
     public IDictionary SerializeToJSON()
     {
         // Only the two indexes are saved; played counts and shuffle order start fresh on load.
-        var dict = new Dictionary<string, int>() { {"gateIndex", currentGateIndex},{"spawnIndex", currentIndex}};
-        return dict;
+        return new Dictionary<string, int>() { {"gateIndex", currentGateIndex},{"spawnIndex", currentIndex}};
     }
 
     public void DeserializeFromJSON(Variant table)

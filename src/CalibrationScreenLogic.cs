@@ -73,7 +73,7 @@ public class CalibrationScreenLogic : MonoBehaviour
 
     private IEnumerator WaitToEnable(int timeToWait)
     {
-        float timeToResume = Time.realtimeSinceStartup + ((float) timeToWait);
+        float timeToResume = Time.realtimeSinceStartup + timeToWait;
         while (Time.realtimeSinceStartup < timeToResume)
         {
             yield return 0;

@@ -25,7 +25,6 @@ public class CheckpointProgressData
             checkpointCount = (int) table["checkpointcount"];
         }
 
-        var data = new CheckpointProgressData(){checkpointCount = checkpointCount, lvlName = level, mode = difficulty};
-        return data;
+        return new CheckpointProgressData(){checkpointCount = checkpointCount, lvlName = level, mode = difficulty};
     }
 }

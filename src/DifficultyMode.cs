@@ -17,14 +17,12 @@ public static class DifficultyMode
 
     public static DMode GetDifficulty()
     {
-        var key = GetDifficultyKey();
-        return GetDifficulty(key);
+        return GetDifficulty(GetDifficultyKey());
     }
 
     public static DMode GetDifficultyWithLevelName(string lvlName)
     {
-        var key = GetDifficultyKeyWithLevelName(lvlName);
-        return GetDifficulty(key);
+        return GetDifficulty(GetDifficultyKeyWithLevelName(lvlName));
     }
 
     public static DMode GetDifficulty(string key)

@@ -54,20 +54,17 @@ public class GauntletAwardListener : MonoBehaviour
 
     private void OnUnlockFinishedAward()
     {
-        var awardSet = GetSet(_mode);
-        AwardListener.UnlockAward(awardSet.finishedID);
+        AwardListener.UnlockAward(GetSet(_mode).finishedID);
     }
 
     private void OnUnlockPointoniumAward()
     {
-        var awardSet = GetSet(_mode);
-        AwardListener.UnlockAward(awardSet.pointoniumID);
+        AwardListener.UnlockAward(GetSet(_mode).pointoniumID);
     }
 
     private void OnUnlockFirstTryAward()
     {
-        var awardSet = GetSet(_mode);
-        AwardListener.UnlockAward(awardSet.firstTryID);
+        AwardListener.UnlockAward(GetSet(_mode).firstTryID);
     }
 
     private GauntletAwardSet GetSet(DifficultyMode.DMode mode)

@@ -31,8 +31,7 @@ public class GauntletBullet : MonoBehaviour
     {
         //Calculate the correct rotation for the object to point in direction of launch.
         var angle = Mathf.Atan2(direction.y, direction.x);
-        var q = Quaternion.AngleAxis(Mathf.Rad2Deg*angle, new Vector3(0,0,1));
-        _transform.localRotation = q;
+        _transform.localRotation = Quaternion.AngleAxis(Mathf.Rad2Deg*angle, Vector3.forward);
         timeLeft = timeOut;
     }
 

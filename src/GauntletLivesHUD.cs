@@ -130,7 +130,7 @@ public class GauntletLivesHUD : MonoBehaviour
 
             Transform cube = icon.transform.GetChild(0);
 
-            Go.to(cube, .75f, new GoTweenConfig().setEaseType(GoEaseType.ExpoIn).localPosition(new Vector3(0f, -30f, 0f), true).localRotation(Quaternion.AngleAxis(-90f, new Vector3(0f, 0f, 1f))));
+            Go.to(cube, .75f, new GoTweenConfig().setEaseType(GoEaseType.ExpoIn).localPosition(new Vector3(0f, -30f, 0f), true).localRotation(Quaternion.AngleAxis(-90f, Vector3.forward)));
         }
     }
 

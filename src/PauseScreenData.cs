@@ -18,7 +18,7 @@ public class PauseScreenData : MonoBehaviour
             elapsedSeconds = (int) scoreData.elapsedTime;
         }
         // Integer division gives whole minutes, e.g. 125 seconds shows "2:05".
-        this.pauseLabel.text = string.Format("{0:0}:{1:00}", Mathf.Floor((float) (elapsedSeconds / 60)), elapsedSeconds % 60);
+        this.pauseLabel.text = string.Format("{0:0}:{1:00}", Mathf.Floor(elapsedSeconds / 60), elapsedSeconds % 60);
     }
 
     private void Update()

@@ -255,7 +255,7 @@ public class PlayerControl : MonoBehaviour
 		}
 		if (newPosition.y - playerRadius < boundary.Bottom)
 		{
-			newPosition.y = boundary.Bottom + + playerRadius;
+			newPosition.y = boundary.Bottom + playerRadius;
 		}
 
 		gameObject.transform.position = newPosition;
@@ -293,7 +293,7 @@ public class PlayerControl : MonoBehaviour
 		{
 			flippy = true;
 			flip.y = -1;
-			newPosition.y = boundary.Bottom + + radiusOffset;
+			newPosition.y = boundary.Bottom + radiusOffset;
 		}
 		if (flippy)
 		{
@@ -324,7 +324,6 @@ public class PlayerControl : MonoBehaviour
 		acceleration.y = Input.acceleration.x;
 		Quaternion accel = new Quaternion(acceleration.x, acceleration.y, acceleration.z, 0f);
 		Quaternion rotatedVector = accel * this._axis;
-;
 
 		Vector3 planePoint = new Vector3(rotatedVector.x, rotatedVector.y, rotatedVector.z);
 
@@ -416,7 +415,7 @@ public class PlayerControl : MonoBehaviour
 			isInDeadZone = false;
 			currentDesiredRotation = Mathf.Atan2(diff.y, diff.x) * Mathf.Rad2Deg;
 			
-			Quaternion desired = Quaternion.AngleAxis(currentDesiredRotation, new Vector3(0f, 0f, 1f));
+			Quaternion desired = Quaternion.AngleAxis(currentDesiredRotation, Vector3.forward);
 			gameObject.transform.localRotation = Quaternion.Slerp(gameObject.transform.localRotation, desired, 0.2f);
 		}
 		else
@@ -507,8 +506,7 @@ public class PlayerControl : MonoBehaviour
 		dir.y = planePoint.x;
 		dir.z = 0f;
 		
-		var end = dir * playerSpeed * TimeManager.deltaTime;
-		return end;
+		return dir * playerSpeed * TimeManager.deltaTime;
 	}
 
 	void UpdateCoasting()

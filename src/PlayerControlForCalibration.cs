@@ -154,7 +154,7 @@ public class PlayerControlForCalibration : MonoBehaviour
 		}
 		if (newPosition.y - playerRadius < boundary.Bottom)
 		{
-			newPosition.y = boundary.Bottom + + playerRadius;
+			newPosition.y = boundary.Bottom + playerRadius;
 		}
 		
 		gameObject.transform.position = newPosition;
@@ -188,7 +188,7 @@ public class PlayerControlForCalibration : MonoBehaviour
 		{
 			flippy = true;
 			flip.y = -1;
-			newPosition.y = boundary.Bottom + + radiusOffset;
+			newPosition.y = boundary.Bottom + radiusOffset;
 		}
 		if (flippy)
 		{
@@ -215,7 +215,6 @@ public class PlayerControlForCalibration : MonoBehaviour
 		acceleration.y = Input.acceleration.x;
 		Quaternion accel = new Quaternion(acceleration.x, acceleration.y, acceleration.z, 0f);
 		Quaternion rotatedVector = accel * this._axis;
-		;
 		
 		Vector3 planePoint = new Vector3(rotatedVector.x, rotatedVector.y, rotatedVector.z);
 		
@@ -276,7 +275,7 @@ public class PlayerControlForCalibration : MonoBehaviour
 			isInDeadZone = false;
 			currentDesiredRotation = Mathf.Atan2(diff.y, diff.x) * Mathf.Rad2Deg;
 			
-			Quaternion desired = Quaternion.AngleAxis(currentDesiredRotation, new Vector3(0f, 0f, 1f));
+			Quaternion desired = Quaternion.AngleAxis(currentDesiredRotation, Vector3.forward);
 			gameObject.transform.localRotation = Quaternion.Slerp(gameObject.transform.localRotation, desired, 0.2f);
 		}
 		else
@@ -306,8 +305,7 @@ public class PlayerControlForCalibration : MonoBehaviour
 		dir.y = planePoint.x;
 		dir.z = 0f;
 		
-		var end = dir * playerSpeed * _timeScaler.realTimeDelta;
-		return end;
+		return dir * playerSpeed * _timeScaler.realTimeDelta;
 	}
 	
 	void UpdateCoasting()

@@ -104,8 +104,7 @@ public class SkewerWaveGauntlet : MonoBehaviour
     {
         // Unity's integer Range excludes the upper bound, so one is added to make max reachable;
         // min 1, max 3 yields 1, 2 or 3.
-        int count = UnityEngine.Random.Range(min, max + 1);
-        return count;
+        return UnityEngine.Random.Range(min, max + 1);
     }
 
     void Update()

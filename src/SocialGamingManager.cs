@@ -216,8 +216,7 @@ public class SocialGamingManager : MonoBehaviour
 	{
 		// No local-player callback is passed, so callers only get results through the scoresLoaded
 		// event and must call CleanUp themselves.
-		ScoreRetriever retriever = new ScoreRetriever(leaderboardID, null);
-		return retriever;
+		return new ScoreRetriever(leaderboardID, null);
 	}
 	
 	public static void ShowLeaderboards(GameLeaderboard board)

@@ -107,8 +107,7 @@ public class SpawnerComponent : MonoBehaviour {
 
             // The next gate's list is not shuffled here, only in Start and when a list loops.
             currentIndex = 0;
-            SpawnerGate nextGate = gateList[currentGateIndex];
-            nextGate.SpawnedUnits = 0;
+            gateList[currentGateIndex].SpawnedUnits = 0;
         }
         else
         {
@@ -154,22 +153,19 @@ public class SpawnerComponent : MonoBehaviour {
         }
 
         currentIndex = 0;
-        SpawnerGate nextGate = gateList[currentGateIndex];
-        nextGate.SpawnedUnits = 0;
+        gateList[currentGateIndex].SpawnedUnits = 0;
     }
 
     public IDictionary SerializeToJSON()
     {
         // Saves only positions and the current gate's count; shuffled order and the timer are not
         // kept.
-        IDictionary table = new System.Collections.Generic.Dictionary<string, int>()
+        return new System.Collections.Generic.Dictionary<string, int>()
         {
             {"gateIndex", currentGateIndex},
             {"spawnIndex", currentIndex},
             {"spawnedUnits", gateList[currentGateIndex].SpawnedUnits}
         };
-
-        return table;
     }
 
     public void DeserializeFromJSON(Variant table)

@@ -9,7 +9,7 @@ public class UseDefaultSensitivityButton : MonoBehaviour
 
     private void OnClick()
     {
-        this.slider.sliderValue = 0.5f;
+        this.slider.sliderValue = TiltSensitivitySetting.DEFAULT;
     }
 
     private void Start()
