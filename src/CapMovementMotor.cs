@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Ensures the controller that Start looks up is present.
+/// Moves the object along its CapMovementController's direction at speed units a second.
 /// </summary>
 [RequireComponent(typeof(CapMovementController))]
 [AddComponentMenu("SYVEVO/Tilt to Live 2/Boss/Basic Movement (Cap Movement Motor)")]

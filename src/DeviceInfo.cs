@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// What the game needs to know about the device. The engine has no device model here, so the
-/// flags are plain fields that start as a desktop player (none of them) and the host may set.
+/// What the game needs to know about the device; every flag starts false, as on a desktop player.
 /// </summary>
 public static class DeviceInfo
 {

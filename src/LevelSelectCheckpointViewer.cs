@@ -112,7 +112,7 @@ public class LevelSelectCheckpointViewer : MonoBehaviour
 
 
     /// <summary>
-    /// Not called in the shown code; shows a random count from 0 to 2.
+    /// Not called; shows a random count from 0 to 2.
     /// </summary>
     private void RandomTest()
     {

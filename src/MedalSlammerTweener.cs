@@ -8,8 +8,8 @@ using UnityEngine;
 public class MedalSlammerTweener : MonoBehaviour
 {
     /// <summary>
-    /// An animated medal that waits delay seconds, then tweens to targetEndPoint, shakes the UI
-    /// camera, spawns particles and tells its screen it is done.
+    /// Where the medal lands: it waits delay seconds, then tweens here, shakes the UI camera,
+    /// spawns particles and tells its screen it is done.
     /// </summary>
     public Transform targetEndPoint;
     public float targetScale = .5f;

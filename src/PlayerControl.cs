@@ -382,8 +382,8 @@ public class PlayerControl : MonoBehaviour
 		// turn the craft.
 		AdjustRotation(diff);
 
-		// Forces are sampled at the position before this frame's tilt step, since _trans.position
-		// was read in ApplyForces before the final write.
+		// Forces are sampled at the position after this frame's tilt step, which is already written
+		// to the transform above.
 		nextPos += ApplyForces() * TimeManager.deltaTime * 0.5f;
 		nextPos.z = 0;
 		_trans.position = nextPos;

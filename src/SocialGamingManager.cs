@@ -279,7 +279,6 @@ public class SocialGamingManager : MonoBehaviour
 	
 	public static void IssueScoreChallenge(string boardID, long score, string[] playerIDs, string message)
 	{
-		// The zero is passed as the second argument to issueScoreChallenge, as stated here.
 		GameCenterBinding.issueScoreChallenge(score, 0, boardID, playerIDs, message);
 		// this isn't seen by the opponent			
 		Messenger.Invoke("ChallengeSent");
