@@ -61,7 +61,6 @@ public class HungryDotSuck : MonoBehaviour {
 		
 		_shrinkTweener = 0.0f;
 		
-		float endVal = Mathf.Clamp01(_origDistance / maxRadius);
 		// GoKit animates the ShrinkTweener property by name from 0 to 1 in 0.79 s after a 0.05 s
 		// delay; renaming the property breaks the tween.
 		FloatTweenProperty eatProp = new FloatTweenProperty("ShrinkTweener", 1.0f, false);

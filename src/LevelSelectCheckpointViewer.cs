@@ -116,8 +116,8 @@ public class LevelSelectCheckpointViewer : MonoBehaviour
     /// </summary>
     private void RandomTest()
     {
-        int check = Random.Range(0, 3);
+        int checkpointCount = Random.Range(0, 3);
 
-        ShowViaCheckpoints(check);
+        ShowViaCheckpoints(checkpointCount);
     }
 }

@@ -5,11 +5,11 @@ using UnityEngine;
 /// </summary>
 public class PlaySequenceIndexListener : MonoBehaviour
 {
-    private Fabric.SequenceComponent _component;
+    private Fabric.SequenceComponent _sequence;
 	
 	void Start () 
     {
-        _component = GetComponent<Fabric.SequenceComponent>();
+        _sequence = GetComponent<Fabric.SequenceComponent>();
 	}
 
     void OnEnable()

@@ -23,7 +23,7 @@ public class TotalAwardsCountLabel : MonoBehaviour
     private void SetLabel()
     {
         UILabel label = base.GetComponent<UILabel>();
-        label.text = string.Concat(new object[] { AwardManager.instance.GetTotalUnlockedAwards(this.gameType), "/", AwardManager.instance.GetTotalAwards(this.gameType) });
+        label.text = AwardManager.instance.GetTotalUnlockedAwards(this.gameType) + "/" + AwardManager.instance.GetTotalAwards(this.gameType);
     }
 
     private void OnDestroy()
