@@ -4,7 +4,7 @@ using Xunit;
 
 /// <summary>
 /// Tilt flight and outside forces, hits and lives, crash, revive and death, the run's end, freeze
-/// and pause (issue 5).
+/// and pause.
 /// </summary>
 public class FlightAndLivesTests : GameTest
 {
